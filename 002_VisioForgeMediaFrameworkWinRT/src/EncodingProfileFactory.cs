@@ -30,7 +30,7 @@ namespace VisioForge.MediaFramework.WinRT
         /// <returns>
         /// The <see cref="MediaEncodingProfile"/>.
         /// </returns>
-        public static MediaEncodingProfile CreateProfile(OutputFormat videoOutputFormat, EncodingSettings videoEncoder, AudioEncodingOptions audioEncoder, EventHandler<LogMessage> exceptionHandler)
+        public static MediaEncodingProfile CreateProfile(OutputFormat videoOutputFormat, EncodingSettings videoEncoder, AudioEncodingOptions audioEncoder, EventHandler<ErrorsEventArgs> exceptionHandler)
         {
             MediaEncodingProfile profile;
             try
@@ -51,15 +51,15 @@ namespace VisioForge.MediaFramework.WinRT
                     // Audio-only formats ignore the video settings here; the later video step
                     // leaves them alone because their profile has no video part.
                     case OutputFormat.WMA:
-                        profile = MediaEncodingProfile.CreateWma(audioEncoder.AudioProperties);
+                        profile = MediaEncodingProfile.CreateWma((AudioEncodingQuality)audioEncoder.AudioProperties);
                         break;
 
                     case OutputFormat.M4A_AAC:
-                        profile = MediaEncodingProfile.CreateM4a(audioEncoder.AudioProperties);
+                        profile = MediaEncodingProfile.CreateM4a((AudioEncodingQuality)audioEncoder.AudioProperties);
                         break;
 
                     case OutputFormat.MP3:
-                        profile = MediaEncodingProfile.CreateMp3(audioEncoder.AudioProperties);
+                        profile = MediaEncodingProfile.CreateMp3((AudioEncodingQuality)audioEncoder.AudioProperties);
                         break;
 
                     default:
@@ -77,8 +77,8 @@ namespace VisioForge.MediaFramework.WinRT
             {
                 // Failures are reported as two messages, a fixed summary then the exception text,
                 // with a null sender.
-                exceptionHandler?.Invoke(null, new LogMessage(WinRTDebugLevel.Error, "Unable to create profile."));
-                exceptionHandler?.Invoke(null, new LogMessage(WinRTDebugLevel.Error, ex.Message));
+                exceptionHandler?.Invoke(null, new ErrorsEventArgs(DebugLevel.Error, "Unable to create profile."));
+                exceptionHandler?.Invoke(null, new ErrorsEventArgs(DebugLevel.Error, ex.Message));
                 // A null profile is the only failure signal to the caller; with no handler
                 // attached the cause is lost.
                 return null;

@@ -9,8 +9,7 @@ namespace VisioForge.MediaFramework.WinRT
 
     using Windows.Devices.Enumeration;
     using Windows.Graphics.Imaging;
-    using Windows.Media.Core;
-    using Windows.Media.MediaProperties;
+        using Windows.Media.MediaProperties;
     using Windows.Storage;
 
     /// <summary>

@@ -43,6 +43,11 @@ namespace VisioForge.MediaFramework.WinRT
         public int Rotation;
 
         /// <summary>
+        /// The font color.
+        /// </summary>
+        public Windows.UI.Color FontColor;
+
+        /// <summary>
         /// The effect.
         /// </summary>
         public FontWeight Effect;

@@ -261,7 +261,7 @@ namespace VisioForge.MediaFramework.WinRT.MediaPlayer
                 Title = text,
                 Caption = fontFamily,
                 Rotation = fontSize,
-                Font_Color = fontColor,
+                FontColor = fontColor,
                 IsScalingEnabled = false
             };
 
@@ -290,7 +290,7 @@ namespace VisioForge.MediaFramework.WinRT.MediaPlayer
                 Title = text,
                 Caption = fontFamily,
                 Rotation = fontSize,
-                Font_Color = fontColor,
+                FontColor = fontColor,
                 IsScalingEnabled = true,
                 Effect = fontWeight,
                 Scale = fontStyle,
@@ -541,7 +541,7 @@ namespace VisioForge.MediaFramework.WinRT.MediaPlayer
                 overlays.Add("text_logo_text_" + i, item.Title);
                 overlays.Add("text_logo_font_family_" + i, item.Caption);
                 overlays.Add("text_logo_font_size_" + i, item.Rotation);
-                overlays.Add("text_logo_font_color_" + i, this.ToArgbSource(item.Font_Color));
+                overlays.Add("text_logo_font_color_" + i, this.ToArgbSource(item.FontColor));
                 overlays.Add("text_logo_x_" + i, item.Brightness);
                 overlays.Add("text_logo_y_" + i, item.Contrast);
 

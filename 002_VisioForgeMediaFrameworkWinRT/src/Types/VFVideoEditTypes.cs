@@ -2,6 +2,18 @@ using System;
 
 namespace VisioForge.MediaFramework.WinRT.Types
 {
+    internal class ComponentBase : EventArgs
+    {
+    }
+
+    internal class ProgressBase : EventArgs
+    {
+    }
+
+    internal class EventArgsBase : EventArgs
+    {
+    }
+
     internal sealed class DefaultComponent : ComponentBase
     {
         public DefaultComponent()

@@ -6,7 +6,6 @@ using Windows.Devices.Enumeration;
 using Windows.Foundation;
 using Windows.Media;
 using Windows.Media.Capture;
-using Windows.Media.Core;
 using Windows.Media.MediaProperties;
 using Windows.Storage;
 using Windows.UI;
@@ -21,7 +20,7 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
     /// Wraps one MediaCapture instance: device lists are filled by Init, StartDevice builds the
     /// capture object, and preview, recording, camera controls and effects all act on that object.
     /// </summary>
-    public sealed class CaptureEngine : IVideoCapture
+    internal sealed class CaptureEngine : IVideoCapture
     {
         private string license_key;
 
@@ -69,19 +68,19 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
 
         public bool Audio_Record { get; set; }
 
-        public event EventHandler<LogMessage> OnError;
+        public event EventHandler<ErrorsEventArgs> OnError;
 
         public bool Debug_Mode { get; set; }
 
-        private void DebugWrite(WinRTDebugLevel type, string message)
+        private void DebugWrite(DebugLevel type, string message)
         {
             // Debug-level messages are dropped unless Debug_Mode is set. Errors and other levels
             // are always raised when a handler is attached.
-            if ((type == WinRTDebugLevel.Debug) && (!Debug_Mode))
+            if ((type == DebugLevel.Debug) && (!Debug_Mode))
                 return;
 
             if ((OnError != null))
-                OnError(this, new LogMessage(type, message));
+                OnError(this, new ErrorsEventArgs(type, message));
         }
 
         /// <summary>
@@ -434,7 +433,7 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
                 // DeviceInformation.
                 captureDevices = await DeviceInformation.FindAllAsync(DeviceClass.VideoCapture);
                 if (captureDevices == null || captureDevices.Count == 0)
-                    DebugWrite(WinRTDebugLevel.Debug, "No video capture devices found.");
+                    DebugWrite(DebugLevel.Debug, "No video capture devices found.");
                 else
                 {
                     for (int i = 0; i < captureDevices.Count; i++)
@@ -447,7 +446,7 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
             }
             catch (Exception ex)
             {
-                DebugWrite(WinRTDebugLevel.Error, ex.Message);
+                DebugWrite(DebugLevel.Error, ex.Message);
             }
 
             return true;
@@ -462,7 +461,7 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
 
                 renderDevices = await DeviceInformation.FindAllAsync(DeviceClass.AudioRender);
                 if (renderDevices == null || renderDevices.Count == 0)
-                    DebugWrite(WinRTDebugLevel.Debug, "No audio render devices found.");
+                    DebugWrite(DebugLevel.Debug, "No audio render devices found.");
                 else
                 {
                     for (int i = 0; i < renderDevices.Count; i++)
@@ -475,7 +474,7 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
             }
             catch (Exception ex)
             {
-                DebugWrite(WinRTDebugLevel.Error, ex.Message);
+                DebugWrite(DebugLevel.Error, ex.Message);
             }
 
             return true;
@@ -490,7 +489,7 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
 
                 audioCaptureDevices = await DeviceInformation.FindAllAsync(DeviceClass.AudioCapture);
                 if (audioCaptureDevices == null || audioCaptureDevices.Count == 0)
-                    DebugWrite(WinRTDebugLevel.Debug, "No audio capture devices found.");
+                    DebugWrite(DebugLevel.Debug, "No audio capture devices found.");
                 else
                 {
                     for (int i = 0; i < audioCaptureDevices.Count; i++)
@@ -503,7 +502,7 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
             }
             catch (Exception ex)
             {
-                DebugWrite(WinRTDebugLevel.Error, ex.Message);
+                DebugWrite(DebugLevel.Error, ex.Message);
             }
 
             return true;
@@ -573,13 +572,13 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
         private async System.Threading.Tasks.Task StartDeviceAsync()
         {
             // Nothing is created for any other Source value, so mediaCapture stays as it was.
-            if ((this.Source == StreamSourceType.VideoAndAudioSources) || (this.Source == StreamSourceType.AudioSource))
+            if ((this.Source == StreamSourceType.VideoSource) || (this.Source == StreamSourceType.AudioSource))
             {
                 this.mediaCapture = new MediaCapture();
 
                 var settings = new MediaCaptureInitializationSettings();
 
-                if (this.Source == StreamSourceType.VideoAndAudioSources)
+                if (this.Source == StreamSourceType.VideoSource)
                 {
                     // An unknown device name makes IndexOf return -1, and ElementAt then throws.
                     // With duplicate names, the first one is used.
@@ -934,7 +933,7 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
                 properties.Add("text_logo_font_family_" + n, item.Caption);
                 properties.Add("text_logo_font_size_" + n, item.Rotation);
 
-                properties.Add("text_logo_font_color_" + n, ARGBToUInt32(item.Color));
+                properties.Add("text_logo_font_color_" + n, ARGBToUInt32(item.FontColor));
 
                 properties.Add("text_logo_x_" + n, item.Brightness);
                 properties.Add("text_logo_y_" + n, item.Contrast);
@@ -1153,7 +1152,7 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
                 Title = text,
                 Caption = fontFamily,
                 Rotation = fontSize,
-                Color = fontColor,
+                FontColor = fontColor,
                 IsScalingEnabled = false
             };
 
@@ -1179,7 +1178,7 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
                 Title = text,
                 Caption = fontFamily,
                 Rotation = fontSize,
-                Color = fontColor,
+                FontColor = fontColor,
                 IsScalingEnabled = true,
                 Effect = fontWeight,
                 Scale = fontStyle,

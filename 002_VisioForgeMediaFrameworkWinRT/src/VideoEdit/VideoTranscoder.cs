@@ -23,7 +23,7 @@ namespace VisioForge.MediaFramework.WinRT.VideoEdit
     /// and simple video effects. Without a key that passes KeyAlgo4, a red warning text is added to
     /// the effects before each run.
     /// </summary>
-    public sealed class VideoTranscoder : IVideoEdit
+    public sealed partial class VFVideoEdit : IVideoEdit
     {
         private string _license = null;
 
@@ -253,11 +253,11 @@ namespace VisioForge.MediaFramework.WinRT.VideoEdit
 
         public TimeSpan Trim_Stop { get; set; }
 
-        public event EventHandler<LogMessage> OnError;
+        public event EventHandler<ErrorsEventArgs> OnError;
 
-        public event EventHandler<ProgressInfo> OnProgress;
+        public event EventHandler<ProgressEventArgs> OnProgress;
 
-        public event EventHandler<DefaultComponent> OnComplete;
+        public event EventHandler<CompleteEventArgs> OnComplete;
 
         public bool Debug_Mode { get; set; }
 
@@ -277,7 +277,7 @@ namespace VisioForge.MediaFramework.WinRT.VideoEdit
         /// Defaults give 720p at 25/1 fps and 2 Mbit/s video, plus 16-bit stereo audio at 44.1 kHz
         /// and 128 kbit/s, with hardware acceleration on.
         /// </summary>
-        public VideoTranscoder()
+        public VFVideoEdit()
         {
             _transcoder = new MediaTranscoder();
             // A fresh token source is needed because Cancel replaces it. A cancelled source would
@@ -306,11 +306,11 @@ namespace VisioForge.MediaFramework.WinRT.VideoEdit
             this.Audio_Encoding_BPS = 16;
         }
 
-        private void RaiseErrorEvent(WinRTDebugLevel errorCode, string message)
+        private void RaiseErrorEvent(DebugLevel errorCode, string message)
         {
             if (OnError != null)
             {
-                OnError(this, new LogMessage(errorCode, message));
+                OnError(this, new ErrorsEventArgs(errorCode, message));
             }
         }
 
@@ -369,7 +369,7 @@ namespace VisioForge.MediaFramework.WinRT.VideoEdit
 
                     if (OnComplete != null)
                     {
-                        OnComplete(this, new DefaultComponent());
+                        OnComplete(this, new CompleteEventArgs());
                     }
 
                     return true;
@@ -410,7 +410,7 @@ namespace VisioForge.MediaFramework.WinRT.VideoEdit
         {
             if (OnProgress != null)
             {
-                OnProgress(this, new ProgressInfo(value));
+                OnProgress(this, new ProgressEventArgs(value));
             }
         }
 
@@ -438,7 +438,7 @@ namespace VisioForge.MediaFramework.WinRT.VideoEdit
             }
             catch (Exception ex)
             {
-                this.RaiseErrorEvent(WinRTDebugLevel.Error, ex.Message);
+                this.RaiseErrorEvent(DebugLevel.Error, ex.Message);
             }
         }
 
@@ -459,7 +459,7 @@ namespace VisioForge.MediaFramework.WinRT.VideoEdit
         /// </summary>
         private async void RaiseErrorEvent(TranscodeFailureReason failureReason)
         {
-            this.RaiseErrorEvent(WinRTDebugLevel.Error, "Transcoding failed.");
+            this.RaiseErrorEvent(DebugLevel.Error, "Transcoding failed.");
 
             if (Output_File != null)
             {
@@ -469,20 +469,20 @@ namespace VisioForge.MediaFramework.WinRT.VideoEdit
                 }
                 catch (Exception e)
                 {
-                    this.RaiseErrorEvent(WinRTDebugLevel.Error, e.Message);
+                    this.RaiseErrorEvent(DebugLevel.Error, e.Message);
                 }
             }
 
             switch (failureReason)
             {
                 case TranscodeFailureReason.CodecNotFound:
-                    this.RaiseErrorEvent(WinRTDebugLevel.Error, "Codec not found.");
+                    this.RaiseErrorEvent(DebugLevel.Error, "Codec not found.");
                     break;
                 case TranscodeFailureReason.InvalidProfile:
-                    this.RaiseErrorEvent(WinRTDebugLevel.Error, "Invalid profile.");
+                    this.RaiseErrorEvent(DebugLevel.Error, "Invalid profile.");
                     break;
                 default:
-                    this.RaiseErrorEvent(WinRTDebugLevel.Error, "Unknown failure.");
+                    this.RaiseErrorEvent(DebugLevel.Error, "Unknown failure.");
                     break;
             }
         }

@@ -6,7 +6,7 @@ namespace VisioForge.MediaFramework.WinRT.Classes
     /// The ordinal is sent as an int under video_effect_type. Reordering or inserting members
     /// changes which effect is requested.
     /// </summary>
-    internal enum EffectType
+    public enum EffectType
     {
         Brightness,
         Contrast,

@@ -11,7 +11,7 @@ namespace VisioForge.MediaFramework.WinRT.Classes
         /// with the caller's explicit values. On any failure it reports through onError and returns
         /// null instead of throwing.
         /// </summary>
-        public static MediaEncodingProfile CreateProfile(MediaFormat outputFormat, VFVideoEncodingParameters videoEncodingParameters, VFAudioEncodingParameters audioEncodingParameters, EventHandler<ErrorEventArgs> onError)
+        public static MediaEncodingProfile CreateProfile(MediaFormat outputFormat, VFVideoEncodingParameters videoEncodingParameters, VFAudioEncodingParameters audioEncodingParameters, EventHandler<ErrorsEventArgs> onError)
         {
             try
             {
@@ -56,8 +56,8 @@ namespace VisioForge.MediaFramework.WinRT.Classes
             {
                 // The sender is always null. Two separate events are raised, a generic message
                 // first and then the exception text.
-                onError?.Invoke(null, new ErrorEventArgs(LogSeverity.Error, "Unable to create profile."));
-                onError?.Invoke(null, new ErrorEventArgs(LogSeverity.Error, ex.Message));
+                onError?.Invoke(null, new ErrorsEventArgs(DebugLevel.Error, "Unable to create profile."));
+                onError?.Invoke(null, new ErrorsEventArgs(DebugLevel.Error, ex.Message));
 
                 return null;
             }

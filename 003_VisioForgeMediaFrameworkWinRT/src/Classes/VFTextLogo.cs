@@ -31,6 +31,8 @@ namespace VisioForge.MediaFramework.WinRT.Classes
 
         public int FontSize; // Font size
 
+        public Windows.UI.Color FontColor;
+
         public FontWeight FontWeight; // font weight
 
         public FontStyle FontStyle; // font style

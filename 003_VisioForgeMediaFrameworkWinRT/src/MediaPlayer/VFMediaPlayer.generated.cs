@@ -54,31 +54,7 @@ namespace VisioForge.MediaFramework.WinRT.MediaPlayer
     }
     [Version(16777216)]
     [Activatable(16777216)]
-    public sealed class VFMediaPlayer : VisioForge.MediaFramework.WinRT.MediaPlayer.IVFMediaPlayerClass
+    public sealed partial class VFMediaPlayer : VisioForge.MediaFramework.WinRT.MediaPlayer.IVFMediaPlayerClass
     {
-        /// <summary>
-        /// All members are extern runtime calls, and their signatures must match
-        /// IVFMediaPlayerClass exactly.
-        /// </summary>
-        [MethodImpl(MethodImplOptions.InternalCall)]
-        public extern VFMediaPlayer();
-        [MethodImpl(MethodImplOptions.InternalCall)]
-        public extern void Init([In] Windows.UI.Xaml.Controls.MediaElement me);
-        [MethodImpl(MethodImplOptions.InternalCall)]
-        public extern void Pause();
-        [MethodImpl(MethodImplOptions.InternalCall)]
-        public extern IAsyncAction Play();
-        [MethodImpl(MethodImplOptions.InternalCall)]
-        public extern void Resume();
-        [MethodImpl(MethodImplOptions.InternalCall)]
-        public extern void SetLicenseKey([In] string license);
-        [MethodImpl(MethodImplOptions.InternalCall)]
-        public extern void Stop();
-        [MethodImpl(MethodImplOptions.InternalCall)]
-        public extern IAsyncAction Video_Effects_Add_ImageLogo([In] Windows.Storage.StorageFolder folder, [In] string filename, [In] uint x, [In] uint y);
-        [MethodImpl(MethodImplOptions.InternalCall)]
-        public extern void Video_Effects_Clear();
-        [MethodImpl(MethodImplOptions.InternalCall)]
-        public extern void Video_Effects_Update();
     }
 }

@@ -17,7 +17,7 @@ namespace VisioForge.MediaFramework.WinRT.MediaPlayer
     /// Plays one chosen file in a XAML MediaElement and keeps the captions, image logos and simple
     /// effects that Video_Effects_Update applies to it.
     /// </summary>
-    internal sealed class VFMediaPlayer2 : IVFMediaPlayerClass
+    public sealed partial class VFMediaPlayer : IVFMediaPlayerClass
     {
         /// <summary>
         /// Only stored here; the key is checked each time Video_Effects_Update runs.
@@ -204,7 +204,7 @@ namespace VisioForge.MediaFramework.WinRT.MediaPlayer
         /// <summary>
         /// The three lists are created once and are never null afterwards.
         /// </summary>
-        public VFMediaPlayer2()
+        public VFMediaPlayer()
         {
             FImageLogos = new List<VFImageLogo>();
             FTextLogos = new List<VFTextLogo>();

@@ -43,21 +43,13 @@ namespace VisioForge.MediaFramework.WinRT.Types
     }
     [Version(16777216)]
     [Activatable(typeof(IErrorsEventArgsFactory), 16777216)]
-    public sealed class ErrorsEventArgs : VisioForge.MediaFramework.WinRT.Types.IErrorsEventArgsClass
+    public sealed partial class ErrorsEventArgs : VisioForge.MediaFramework.WinRT.Types.IErrorsEventArgsClass
     {
-        /// <summary>
-        /// extern with InternalCall: the runtime supplies the constructor. Adding a managed body
-        /// here is not how behaviour changes.
-        /// </summary>
-        [MethodImpl(MethodImplOptions.InternalCall)]
-        public extern ErrorsEventArgs([In] VisioForge.MediaFramework.WinRT.Types.DebugLevel level, [In] string message);
     }
     [Version(16777216)]
     [Activatable(typeof(IProgressEventArgsFactory), 16777216)]
-    public sealed class ProgressEventArgs : VisioForge.MediaFramework.WinRT.Types.IProgressEventArgsClass
+    public sealed partial class ProgressEventArgs : VisioForge.MediaFramework.WinRT.Types.IProgressEventArgsClass
     {
-        [MethodImpl(MethodImplOptions.InternalCall)]
-        public extern ProgressEventArgs([In] double progress);
     }
 }
 namespace VisioForge.MediaFramework.WinRT.Types
@@ -77,7 +69,7 @@ namespace VisioForge.MediaFramework.WinRT.Types
     /// Auto is 0, so an uninitialized value means automatic quality.
     /// </summary>
     [Version(16777216)]
-    internal enum EncodingQuality
+    public enum EncodingQuality
     {
         Auto = 0,
         High = 1,
@@ -88,7 +80,7 @@ namespace VisioForge.MediaFramework.WinRT.Types
     /// These numbers are part of the contract, so insert new properties only at the end.
     /// </summary>
     [Version(16777216)]
-    internal enum CameraControlProperty
+    public enum CameraControlProperty
     {
         Brightness = 0,
         Hue = 1,
@@ -107,7 +99,7 @@ namespace VisioForge.MediaFramework.WinRT.Types
     /// kind.
     /// </summary>
     [Version(16777216)]
-    internal enum MediaFormat
+    public enum MediaFormat
     {
         WMV = 0,
         MP4 = 1,
@@ -116,7 +108,7 @@ namespace VisioForge.MediaFramework.WinRT.Types
         MP3 = 4
     }
     [Version(16777216)]
-    internal enum SourceKind
+    public enum SourceKind
     {
         VideoSource = 0,
         AudioSource = 1
@@ -126,7 +118,7 @@ namespace VisioForge.MediaFramework.WinRT.Types
     /// way the code relies on.
     /// </summary>
     [Version(16777216)]
-    internal enum VideoResolution
+    public enum VideoResolution
     {
         Auto = 0,
         HD1080p = 1,

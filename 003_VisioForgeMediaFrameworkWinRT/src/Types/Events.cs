@@ -3,10 +3,22 @@ using System.Runtime.InteropServices;
 
 namespace VisioForge.MediaFramework.WinRT.Types
 {
+    internal interface IErrorsEventArgsClass
+    {
+    }
+
+    internal interface IProgressEventArgsClass
+    {
+    }
+
+    internal interface IEmptyEventArgsClass
+    {
+    }
+
     /// <summary>
     /// Carries no data; it only signals completion.
     /// </summary>
-    internal sealed class CompleteEventArgs : IEmptyEventArgsClass
+    public sealed class CompleteEventArgs : IEmptyEventArgsClass
     {
         public CompleteEventArgs()
         {
@@ -16,7 +28,7 @@ namespace VisioForge.MediaFramework.WinRT.Types
     /// <summary>
     /// Progress is set once in the constructor and is read-only afterwards.
     /// </summary>
-    internal sealed class ProgressEventArgs2 : IProgressEventArgsClass
+    public sealed partial class ProgressEventArgs : IProgressEventArgsClass
     {
         public double Progress
         {
@@ -24,7 +36,7 @@ namespace VisioForge.MediaFramework.WinRT.Types
             private set;
         }
 
-        public ProgressEventArgs2([In] double progress)
+        public ProgressEventArgs([In] double progress)
         {
             this.Progress = progress;
         }
@@ -33,9 +45,9 @@ namespace VisioForge.MediaFramework.WinRT.Types
     /// <summary>
     /// Level and message are fixed at construction.
     /// </summary>
-    internal sealed class ErrorEventArgs : IErrorsEventArgsClass
+    public sealed partial class ErrorsEventArgs : IErrorsEventArgsClass
     {
-        public LogSeverity Level
+        public DebugLevel Level
         {
             get;
             private set;
@@ -47,7 +59,7 @@ namespace VisioForge.MediaFramework.WinRT.Types
             private set;
         }
 
-        public ErrorEventArgs([In] LogSeverity level, [In] string message)
+        public ErrorsEventArgs([In] DebugLevel level, [In] string message)
         {
             this.Message = message;
             this.Level = level;

@@ -79,39 +79,7 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
     }
     [Version(16777216)]
     [Activatable(16777216)]
-    public sealed class VFVideoCapture : VisioForge.MediaFramework.WinRT.VideoCapture.IVFVideoCaptureClass
+    public sealed partial class VFVideoCapture : VisioForge.MediaFramework.WinRT.VideoCapture.IVFVideoCaptureClass
     {
-        [MethodImpl(MethodImplOptions.InternalCall)]
-        public extern VFVideoCapture();
-        [MethodImpl(MethodImplOptions.InternalCall)]
-        public extern float Audio_CaptureDevice_Volume_Get(out bool mute);
-        [MethodImpl(MethodImplOptions.InternalCall)]
-        public extern void Audio_CaptureDevice_Volume_Set([In] float volumePercent, [In] bool mute);
-        [MethodImpl(MethodImplOptions.InternalCall)]
-        public extern Windows.Media.Capture.PowerlineFrequency CameraControl_PowerlineFrequency_Get();
-        [MethodImpl(MethodImplOptions.InternalCall)]
-        public extern bool CameraControl_PowerlineFrequency_Set([In] Windows.Media.Capture.PowerlineFrequency frequency);
-        [MethodImpl(MethodImplOptions.InternalCall)]
-        public extern IAsyncOperation<bool> Init();
-        [MethodImpl(MethodImplOptions.InternalCall)]
-        public extern IAsyncOperation<bool> StartCapture();
-        [MethodImpl(MethodImplOptions.InternalCall)]
-        public extern IAsyncAction StartDevice();
-        [MethodImpl(MethodImplOptions.InternalCall)]
-        public extern IAsyncAction StartPreview([In] Windows.UI.Xaml.Controls.CaptureElement screen);
-        [MethodImpl(MethodImplOptions.InternalCall)]
-        public extern IAsyncAction StopCapture();
-        [MethodImpl(MethodImplOptions.InternalCall)]
-        public extern void StopDevice();
-        [MethodImpl(MethodImplOptions.InternalCall)]
-        public extern IAsyncAction StopPreview([In] Windows.UI.Xaml.Controls.CaptureElement screen);
-        [MethodImpl(MethodImplOptions.InternalCall)]
-        public extern IAsyncAction Test();
-        [MethodImpl(MethodImplOptions.InternalCall)]
-        public extern IAsyncAction Video_Effects_Add_ImageLogo([In] bool preview, [In] bool capture, [In] Windows.Storage.StorageFolder folder, [In] string filename, [In] uint x, [In] uint y);
-        [MethodImpl(MethodImplOptions.InternalCall)]
-        public extern IAsyncAction Video_Effects_Clear();
-        [MethodImpl(MethodImplOptions.InternalCall)]
-        public extern IAsyncAction Video_Effects_Update();
     }
 }

@@ -23,9 +23,7 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
     using Windows.UI;
     using Windows.UI.Xaml.Controls;
 
-    [ActivatableAttribute(16777216u)]
-    [VersionAttribute(16777216u)]
-    internal sealed class VideoCaptureClass : IVFVideoCaptureClass
+    public sealed partial class VFVideoCapture : IVFVideoCaptureClass
     {
         private MediaCapture mediaCapture;
 
@@ -34,7 +32,7 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
         private DeviceInformationCollection audioCaptureDevicesInfo;
 
         private DeviceInformationCollection audioRendererDevicesInfo;
-        private EventRegistrationTokenTable<EventHandler<ErrorEventArgs>> errorTokenTable;
+        private EventRegistrationTokenTable<EventHandler<ErrorsEventArgs>> errorTokenTable;
         private readonly List<string> FVideo_Capture_Devices;
         private readonly List<string> FAudioCaptureDevices;
         private readonly List<string> FAudioOutputDevices;
@@ -511,19 +509,18 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
             }
         }
 
-        public event EventHandler<ErrorEventArgs> OnError
+        public event EventHandler<ErrorsEventArgs> OnError
         {
             add
             {
                 // The token table keeps the Windows Runtime add and remove event pattern, in which
-                // each add returns a registration token.
-                return
-                    EventRegistrationTokenTable<EventHandler<ErrorEventArgs>>.GetOrCreateEventRegistrationTokenTable(
-                        ref this.errorTokenTable).AddEventHandler(value);
+                // each add registers the handler under a registration token.
+                EventRegistrationTokenTable<EventHandler<ErrorsEventArgs>>.GetOrCreateEventRegistrationTokenTable(
+                    ref this.errorTokenTable).AddEventHandler(value);
             }
             remove
             {
-                EventRegistrationTokenTable<EventHandler<ErrorEventArgs>>.GetOrCreateEventRegistrationTokenTable(ref this.errorTokenTable).RemoveEventHandler(value);
+                EventRegistrationTokenTable<EventHandler<ErrorsEventArgs>>.GetOrCreateEventRegistrationTokenTable(ref this.errorTokenTable).RemoveEventHandler(value);
             }
         }
 
@@ -563,7 +560,7 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
             }
         }
 
-        public VideoCaptureClass()
+        public VFVideoCapture()
         {
             this.FVideo_Capture_Devices = new List<string>();
             this.FAudioCaptureDevices = new List<string>();
@@ -588,17 +585,17 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
             this.Audio_Encoding_BPS = 16u;
         }
 
-        private void OnErrorS(LogSeverity level, string message)
+        private void OnErrorS(DebugLevel level, string message)
         {
             // Events are raised only while handlers are registered. Debug messages are suppressed
-            // when Debug_Mode is true.
-            if (EventRegistrationTokenTable<EventHandler<ErrorEventArgs>>.GetOrCreateEventRegistrationTokenTable(ref this.errorTokenTable).InvocationList != null)
+            // unless Debug_Mode is true.
+            if (EventRegistrationTokenTable<EventHandler<ErrorsEventArgs>>.GetOrCreateEventRegistrationTokenTable(ref this.errorTokenTable).InvocationList != null)
             {
-                if (level == LogSeverity.Debug && this.Debug_Mode)
+                if (level == DebugLevel.Debug && !this.Debug_Mode)
                 {
                     return;
                 }
-                EventRegistrationTokenTable<EventHandler<ErrorEventArgs>>.GetOrCreateEventRegistrationTokenTable(ref this.errorTokenTable).InvocationList(this, new ErrorEventArgs(level, message));
+                EventRegistrationTokenTable<EventHandler<ErrorsEventArgs>>.GetOrCreateEventRegistrationTokenTable(ref this.errorTokenTable).InvocationList(this, new ErrorsEventArgs(level, message));
             }
         }
 
@@ -669,7 +666,7 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
                 // Check if there are any capture devices
                 if (this.videoCaptureDevicesInfo == null || this.videoCaptureDevicesInfo.Count == 0)
                 {
-                    this.OnErrorS(LogSeverity.Debug, "No video capture devices found.");
+                    this.OnErrorS(DebugLevel.Debug, "No video capture devices found.");
                 }
                 else
                 {
@@ -684,7 +681,7 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
             }
             catch (Exception e)
             {
-                this.OnErrorS(LogSeverity.Error, e.Message);
+                this.OnErrorS(DebugLevel.Error, e.Message);
             }
 
             return true;
@@ -706,7 +703,7 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
                 // Check if there are any capture devices
                 if (this.audioCaptureDevicesInfo == null || this.audioCaptureDevicesInfo.Count == 0)
                 {
-                    this.OnErrorS(LogSeverity.Debug, "No audio capture devices found.");
+                    this.OnErrorS(DebugLevel.Debug, "No audio capture devices found.");
                 }
                 else
                 {
@@ -719,7 +716,7 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
             }
             catch (Exception e)
             {
-                this.OnErrorS(LogSeverity.Error, e.Message);
+                this.OnErrorS(DebugLevel.Error, e.Message);
             }
 
             return true;
@@ -740,7 +737,7 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
                 // Check if there are any render devices
                 if (this.audioRendererDevicesInfo == null || this.audioRendererDevicesInfo.Count == 0)
                 {
-                    this.OnErrorS(LogSeverity.Debug, "No audio render devices found.");
+                    this.OnErrorS(DebugLevel.Debug, "No audio render devices found.");
                 }
                 else
                 {
@@ -753,7 +750,7 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
             }
             catch (Exception e)
             {
-                this.OnErrorS(LogSeverity.Error, e.Message);
+                this.OnErrorS(DebugLevel.Error, e.Message);
             }
 
             return true;
@@ -795,8 +792,13 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
 
                 // The video format is applied after InitializeAsync, because the device
                 // controller's stream properties are only available once the capture object is
-                // initialized.
+                // initialized. The audio format is applied the same way when audio is recorded.
                 await this.ApplyVideoFormat();
+
+                if (this.Audio_Record)
+                {
+                    await this.ApplyAudioFormat();
+                }
             }
         }
 
@@ -861,11 +863,11 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
                                                            Channels = this.Audio_Encoding_Channels,
                                                            SampleRate = this.Audio_Encoding_SampleRate
                                                        },
-                                                       EventRegistrationTokenTable<EventHandler<ErrorEventArgs>>.GetOrCreateEventRegistrationTokenTable(ref this.errorTokenTable).InvocationList);
+                                                       EventRegistrationTokenTable<EventHandler<ErrorsEventArgs>>.GetOrCreateEventRegistrationTokenTable(ref this.errorTokenTable).InvocationList);
 
             await this.mediaCapture.StartRecordToStorageFileAsync(profile, this.Output_File);
 
-            return false;
+            return true;
         }
 
         public IAsyncOperation<bool> StartCapture()
@@ -1270,87 +1272,6 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
             }
         }
 
-        private async Task Video_Effects_Update_()
-        {
-            if (this.mediaCapture == null)
-            {
-                return;
-            }
-
-            // Both streams are cleared before rebuilding, so each update replaces the effect chain
-            // instead of stacking new effects on top of the previous ones.
-            await this.mediaCapture.ClearEffectsAsync(MediaStreamType.VideoPreview);
-            await this.mediaCapture.ClearEffectsAsync(MediaStreamType.VideoRecord);
-
-            PropertySet previewTextLogo = new PropertySet(), captureTextLogo = new PropertySet();
-            PropertySet previewImageLogo = new PropertySet(), captureImageLogo = new PropertySet();
-
-            AddTextLogos(false, ref previewTextLogo);
-            AddTextLogos(true, ref captureTextLogo);
-
-            // An empty property set means AddTextLogos returned early because there are no logos.
-            // In that case no effect is attached to the stream.
-            if (previewTextLogo.Count > 0)
-            {
-                await
-                    this.mediaCapture.AddEffectAsync(MediaStreamType.VideoPreview,
-                                                     "VisioForge_VideoEffects.VideoEffects", previewTextLogo);
-            }
-
-            if (captureTextLogo.Count > 0)
-            {
-                await
-                    this.mediaCapture.AddEffectAsync(MediaStreamType.VideoRecord, "VisioForge_VideoEffects.VideoEffects",
-                                                     captureTextLogo);
-            }
-
-            // image logos
-
-            AddImageLogos(false, ref previewImageLogo);
-            AddImageLogos(true, ref captureImageLogo);
-
-            if (previewImageLogo.Count > 0)
-            {
-                await
-                    this.mediaCapture.AddEffectAsync(MediaStreamType.VideoPreview,
-                                                     "VisioForge_VideoEffects.VideoEffects", previewImageLogo);
-            }
-
-            if (captureImageLogo.Count > 0)
-            {
-                await
-                    this.mediaCapture.AddEffectAsync(MediaStreamType.VideoRecord, "VisioForge_VideoEffects.VideoEffects",
-                                                     captureImageLogo);
-            }
-
-            // video effects
-
-            foreach (var effect in this.FVideoEffects)
-            {
-                // Each simple effect gets its own pair of property sets and its own effect
-                // instance, because the keys are not indexed and a shared set would reject the
-                // second Add of the same key.
-                PropertySet previewVideoEffect = new PropertySet(), captureVideoEffect = new PropertySet();
-
-                this.AddVideoEffect(false, ref previewVideoEffect, effect);
-                this.AddVideoEffect(true, ref captureVideoEffect, effect);
-
-                if (previewVideoEffect.Count > 0)
-                {
-                    await
-                        this.mediaCapture.AddEffectAsync(MediaStreamType.VideoPreview,
-                                                         "VisioForge_Shaders.Shaders", previewVideoEffect);
-                }
-
-                if (captureVideoEffect.Count > 0)
-                {
-                    await
-                        this.mediaCapture.AddEffectAsync(MediaStreamType.VideoRecord, "VisioForge_Shaders.Shaders",
-                                                         captureVideoEffect);
-                }
-            }
-        }
-
         private async Task Video_Effects_Add_ImageLogo_(bool preview, bool capture, StorageFolder folder, string filename, uint x, uint y)
         {
             // The image is decoded when it is added. The logo keeps the pixel buffer and its size,
@@ -1431,6 +1352,22 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
                 ReadingDirection = readingDirection
             };
             this.FTextLogos.Add(logo);
+        }
+
+        /// <summary>
+        /// Adds a caption as a text logo at the top left of both preview and capture, then applies
+        /// the effects.
+        /// </summary>
+        public IAsyncAction Effects_Captions_Add(string text, string fontFamily, int fontSize, Color fontColor, bool bold, bool italic)
+        {
+            this.Video_Effects_Add_TextLogo(true, true, 0, 0, text, fontFamily, fontSize, fontColor,
+                                            bold ? FontWeight.DWRITE_FONT_WEIGHT_BOLD : FontWeight.DWRITE_FONT_WEIGHT_NORMAL,
+                                            italic ? FontStyle.DWRITE_FONT_STYLE_ITALIC : FontStyle.DWRITE_FONT_STYLE_NORMAL,
+                                            FontStretch.DWRITE_FONT_STRETCH_NORMAL, TextAlignment.DWRITE_TEXT_ALIGNMENT_LEADING,
+                                            ParagraphAlignment.DWRITE_PARAGRAPH_ALIGNMENT_NEAR, WordWrapping.DWRITE_WORD_WRAPPING_WRAP,
+                                            ReadingDirection.DWRITE_READING_DIRECTION_LEFT_TO_RIGHT);
+
+            return this.Video_Effects_Update();
         }
     }
 }

@@ -41,17 +41,7 @@ namespace VisioForge.MediaFramework.WinRT.VideoEdit
     }
     [Version(16777216)]
     [Activatable(16777216)]
-    public sealed class VFVideoEdit : VisioForge.MediaFramework.WinRT.VideoEdit.IVFVideoEditClass
+    public sealed partial class VFVideoEdit : VisioForge.MediaFramework.WinRT.VideoEdit.IVFVideoEditClass
     {
-        [MethodImpl(MethodImplOptions.InternalCall)]
-        public extern VFVideoEdit();
-        [MethodImpl(MethodImplOptions.InternalCall)]
-        public extern IAsyncAction Cancel();
-        [MethodImpl(MethodImplOptions.InternalCall)]
-        public extern IAsyncOperation<bool> Start();
-        [MethodImpl(MethodImplOptions.InternalCall)]
-        public extern IAsyncAction Video_Effects_Add_ImageLogo([In] Windows.Storage.StorageFolder folder, [In] string filename, [In] uint x, [In] uint y);
-        [MethodImpl(MethodImplOptions.InternalCall)]
-        public extern void Video_Effects_Clear();
     }
 }

@@ -8,18 +8,13 @@ using VisioForge.MediaFramework.WinRT.Classes;
 using VisioForge.MediaFramework.WinRT.Types;
 using Windows.Foundation;
 using Windows.Foundation.Collections;
-using Windows.Foundation.Diagnostics;
 using Windows.Foundation.Metadata;
-using Windows.Globalization.DateTimeFormatting;
 using Windows.Media;
 using Windows.Media.Capture;
-using Windows.Media.Core;
 using Windows.Media.MediaProperties;
 using Windows.Media.Transcoding;
 using Windows.Storage;
-using Windows.Storage.Search;
 using Windows.UI;
-using Windows.UI.Popups;
 
 namespace VisioForge.MediaFramework.WinRT.VideoEdit
 {
@@ -59,9 +54,9 @@ namespace VisioForge.MediaFramework.WinRT.VideoEdit
 
         public TimeSpan Trim_Stop { get; set; }
 
-        public event EventHandler<ErrorEventArgs> OnError;
+        public event EventHandler<ErrorsEventArgs> OnError;
 
-        public event EventHandler<ProgressEventArgs2> OnProgress;
+        public event EventHandler<ProgressEventArgs> OnProgress;
 
         public event EventHandler<CompleteEventArgs> OnComplete;
 
@@ -110,11 +105,11 @@ namespace VisioForge.MediaFramework.WinRT.VideoEdit
             Audio_Encoding_BPS = 16;
         }
 
-        private void OnErrorS(LogSeverity level, string message)
+        private void OnErrorS(DebugLevel level, string message)
         {
             if (OnError != null)
             {
-                OnError(this, new ErrorEventArgs(level, message));
+                OnError(this, new ErrorsEventArgs(level, message));
             }
         }
 
@@ -215,7 +210,7 @@ namespace VisioForge.MediaFramework.WinRT.VideoEdit
         void Progress(double percent)
         {
             if (OnProgress != null)
-                OnProgress(this, new ProgressEventArgs2(percent));
+                OnProgress(this, new ProgressEventArgs(percent));
         }
 
         private async Task Cancel_()
@@ -237,7 +232,7 @@ namespace VisioForge.MediaFramework.WinRT.VideoEdit
             }
             catch (Exception ex)
             {
-                OnErrorS(LogSeverity.Error, ex.Message);
+                OnErrorS(DebugLevel.Error, ex.Message);
             }
         }
 
@@ -253,7 +248,7 @@ namespace VisioForge.MediaFramework.WinRT.VideoEdit
         /// </summary>
         async void TranscodeFailure(TranscodeFailureReason reason)
         {
-            OnErrorS(LogSeverity.Error, "Transcoding failed.");
+            OnErrorS(DebugLevel.Error, "Transcoding failed.");
 
             try
             {
@@ -261,19 +256,19 @@ namespace VisioForge.MediaFramework.WinRT.VideoEdit
             }
             catch (Exception ex)
             {
-                OnErrorS(LogSeverity.Error, ex.Message);
+                OnErrorS(DebugLevel.Error, ex.Message);
             }
 
             switch (reason)
             {
                 case TranscodeFailureReason.CodecNotFound:
-                    OnErrorS(LogSeverity.Error, "Codec not found.");
+                    OnErrorS(DebugLevel.Error, "Codec not found.");
                     break;
                 case TranscodeFailureReason.InvalidProfile:
-                    OnErrorS(LogSeverity.Error, "Invalid profile.");
+                    OnErrorS(DebugLevel.Error, "Invalid profile.");
                     break;
                 default:
-                    OnErrorS(LogSeverity.Error, "Unknown failure.");
+                    OnErrorS(DebugLevel.Error, "Unknown failure.");
                     break;
             }
         }
@@ -478,8 +473,8 @@ namespace VisioForge.MediaFramework.WinRT.VideoEdit
             this.FTextLogos.Add(logo);
         }
 
-        public void Video_Effects_Add_TextLogo(int x, int y, string text, string fontFamily, int fontSize, Color fontColor, D2DTypes.FontWeight fontWeight, D2DTypes.FontStyle fontStyle, D2DTypes.FontStretch fontStretch, 
-            D2DTypes.TextAlignment textAlignment, D2DTypes.ParagraphAlignment paragraphAlignment, D2DTypes.WordWrapping wordWrapping, D2DTypes.ReadingDirection readingDirection)
+        public void Video_Effects_Add_TextLogo(int x, int y, string text, string fontFamily, int fontSize, Color fontColor, Classes.D2DTypes.FontWeight fontWeight, Classes.D2DTypes.FontStyle fontStyle, Classes.D2DTypes.FontStretch fontStretch, 
+            Classes.D2DTypes.TextAlignment textAlignment, Classes.D2DTypes.ParagraphAlignment paragraphAlignment, Classes.D2DTypes.WordWrapping wordWrapping, Classes.D2DTypes.ReadingDirection readingDirection)
         {
             VFTextLogo logo = new VFTextLogo();
 

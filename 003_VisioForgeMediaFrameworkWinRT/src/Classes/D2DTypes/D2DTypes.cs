@@ -4,7 +4,7 @@ namespace VisioForge.MediaFramework.WinRT.Classes.D2DTypes
     /// Values mirror the DirectWrite enums and are sent as ints, so the numbers must stay as they
     /// are. NORMAL and MEDIUM share 5.
     /// </summary>
-    internal enum FontStretch
+    public enum FontStretch
     {
         DWRITE_FONT_STRETCH_UNDEFINED = 0,
         DWRITE_FONT_STRETCH_ULTRA_CONDENSED = 1,
@@ -19,7 +19,7 @@ namespace VisioForge.MediaFramework.WinRT.Classes.D2DTypes
         DWRITE_FONT_STRETCH_ULTRA_EXPANDED = 9
     };
 
-    internal enum FontStyle
+    public enum FontStyle
     {
         DWRITE_FONT_STYLE_NORMAL = 0,
         DWRITE_FONT_STYLE_OBLIQUE = 1,
@@ -30,7 +30,7 @@ namespace VisioForge.MediaFramework.WinRT.Classes.D2DTypes
     /// Weights run from 100 to 950. Aliases share a value, e.g. NORMAL and REGULAR are both 400, so
     /// a cast back to a name may give either one.
     /// </summary>
-    internal enum FontWeight
+    public enum FontWeight
     {
         DWRITE_FONT_WEIGHT_THIN = 100,
 
@@ -70,14 +70,14 @@ namespace VisioForge.MediaFramework.WinRT.Classes.D2DTypes
     /// <summary>
     /// Sent as an int under text_logo_pa_; values must match DirectWrite.
     /// </summary>
-    internal enum ParagraphAlignment
+    public enum ParagraphAlignment
     {
         DWRITE_PARAGRAPH_ALIGNMENT_NEAR = 0,
         DWRITE_PARAGRAPH_ALIGNMENT_FAR = 1,
         DWRITE_PARAGRAPH_ALIGNMENT_CENTER = 2
     }
 
-    internal enum ReadingDirection
+    public enum ReadingDirection
     {
         DWRITE_READING_DIRECTION_LEFT_TO_RIGHT = 0,
         DWRITE_READING_DIRECTION_RIGHT_TO_LEFT = 1
@@ -86,7 +86,7 @@ namespace VisioForge.MediaFramework.WinRT.Classes.D2DTypes
     /// <summary>
     /// Sent as an int under text_logo_ta_; values must match DirectWrite.
     /// </summary>
-    internal enum TextAlignment
+    public enum TextAlignment
     {
         DWRITE_TEXT_ALIGNMENT_LEADING = 0,
         DWRITE_TEXT_ALIGNMENT_TRAILING = 1,
@@ -94,7 +94,7 @@ namespace VisioForge.MediaFramework.WinRT.Classes.D2DTypes
         DWRITE_TEXT_ALIGNMENT_JUSTIFIED = 3
     }
 
-    internal enum WordWrapping
+    public enum WordWrapping
     {
         DWRITE_WORD_WRAPPING_WRAP = 0,
         DWRITE_WORD_WRAPPING_NO_WRAP = 1
