@@ -66,7 +66,7 @@ namespace Main_Demo
             // IsChecked is a nullable bool, and an indeterminate state counts as off.
             videoCapture.Debug_Mode = cbDebugMode.IsChecked ?? false;
 
-            videoCapture.Source = Types.VFVideoCaptureSource.VFVideoCaptureSourceVideoCaptureDevice;
+            videoCapture.Source = Types.SourceKind.VideoSource;
 
             // A device and a format must be selected. The page load selects the first of each when
             // any exist.
@@ -158,6 +158,11 @@ namespace Main_Demo
             }
 
             var path = file.Path;
+
+            // The capture writes to the picked file, in the format picked in cbOutputFormat: index
+            // 0 is WMV and 1 is MP4, as in cbOutputFormat_SelectionChanged.
+            videoCapture.Output_File = file;
+            videoCapture.Output_Format = cbOutputFormat.SelectedIndex == 1 ? Types.MediaFormat.MP4 : Types.MediaFormat.WMV;
 
             await videoCapture.StartCapture();
         }
@@ -266,84 +271,84 @@ namespace Main_Demo
         {
             // Each option is read the same way. Its range and step come from the capabilities, and
             // the slider and Auto box are enabled only when the device supports them.
-            var caps = videoCapture.CameraControl_GetCapabilities(Types.VFCameraControlOption.VFCameraControlBrightness);
+            var caps = videoCapture.CameraControl_GetCapabilities(Types.CameraControlProperty.Brightness);
             slCCBrightness.Minimum = caps.Min;
             slCCBrightness.Maximum = caps.Max;
             // The out flag reports whether the option is currently in automatic mode. The flag is
             // reused for each option that follows.
-            slCCBrightness.Value = videoCapture.CameraControl_GetValue(Types.VFCameraControlOption.VFCameraControlBrightness, out var flag);
+            slCCBrightness.Value = videoCapture.CameraControl_GetValue(Types.CameraControlProperty.Brightness, out var flag);
             slCCBrightness.IsEnabled = caps.Supported;
             slCCBrightness.StepFrequency = caps.Step;
             cbCCBrightnessAuto.IsEnabled = caps.AutoModeSupported;
             cbCCBrightnessAuto.IsChecked = flag;
 
-            caps = videoCapture.CameraControl_GetCapabilities(Types.VFCameraControlOption.VFCameraControlHue);
+            caps = videoCapture.CameraControl_GetCapabilities(Types.CameraControlProperty.Hue);
             slCCHue.Minimum = caps.Min;
             slCCHue.Maximum = caps.Max;
-            slCCHue.Value = videoCapture.CameraControl_GetValue(Types.VFCameraControlOption.VFCameraControlHue, out flag);
+            slCCHue.Value = videoCapture.CameraControl_GetValue(Types.CameraControlProperty.Hue, out flag);
             slCCHue.IsEnabled = caps.Supported;
             slCCHue.StepFrequency = caps.Step;
             cbCCHueAuto.IsEnabled = caps.AutoModeSupported;
             cbCCHueAuto.IsChecked = flag;
 
-            caps = videoCapture.CameraControl_GetCapabilities(Types.VFCameraControlOption.VFCameraControlContrast);
+            caps = videoCapture.CameraControl_GetCapabilities(Types.CameraControlProperty.Contrast);
             slCCContrast.Minimum = caps.Min;
             slCCContrast.Maximum = caps.Max;
-            slCCContrast.Value = videoCapture.CameraControl_GetValue(Types.VFCameraControlOption.VFCameraControlContrast, out flag);
+            slCCContrast.Value = videoCapture.CameraControl_GetValue(Types.CameraControlProperty.Contrast, out flag);
             slCCContrast.IsEnabled = caps.Supported;
             slCCContrast.StepFrequency = caps.Step;
             cbCCContrastAuto.IsEnabled = caps.AutoModeSupported;
             cbCCContrastAuto.IsChecked = flag;
 
-            caps = videoCapture.CameraControl_GetCapabilities(Types.VFCameraControlOption.VFCameraControlBacklight);
+            caps = videoCapture.CameraControl_GetCapabilities(Types.CameraControlProperty.BacklightCompensation);
             slCCBacklight.Minimum = caps.Min;
             slCCBacklight.Maximum = caps.Max;
-            slCCBacklight.Value = videoCapture.CameraControl_GetValue(Types.VFCameraControlOption.VFCameraControlBacklight, out flag);
+            slCCBacklight.Value = videoCapture.CameraControl_GetValue(Types.CameraControlProperty.BacklightCompensation, out flag);
             slCCBacklight.IsEnabled = caps.Supported;
             slCCBacklight.StepFrequency = caps.Step;
             cbCCBacklightAuto.IsEnabled = caps.AutoModeSupported;
             cbCCBacklightAuto.IsChecked = flag;
 
-            caps = videoCapture.CameraControl_GetCapabilities(Types.VFCameraControlOption.VFCameraControlExposure);
+            caps = videoCapture.CameraControl_GetCapabilities(Types.CameraControlProperty.Exposure);
             slCCExposure.Minimum = caps.Min;
             slCCExposure.Maximum = caps.Max;
-            slCCExposure.Value = videoCapture.CameraControl_GetValue(Types.VFCameraControlOption.VFCameraControlExposure, out flag);
+            slCCExposure.Value = videoCapture.CameraControl_GetValue(Types.CameraControlProperty.Exposure, out flag);
             slCCExposure.IsEnabled = caps.Supported;
             slCCExposure.StepFrequency = caps.Step;
             cbCCExposureAuto.IsEnabled = caps.AutoModeSupported;
             cbCCExposureAuto.IsChecked = flag;
 
-            caps = videoCapture.CameraControl_GetCapabilities(Types.VFCameraControlOption.VFCameraControlFocus);
+            caps = videoCapture.CameraControl_GetCapabilities(Types.CameraControlProperty.Focus);
             slCCFocus.Minimum = caps.Min;
             slCCFocus.Maximum = caps.Max;
-            slCCFocus.Value = videoCapture.CameraControl_GetValue(Types.VFCameraControlOption.VFCameraControlFocus, out flag);
+            slCCFocus.Value = videoCapture.CameraControl_GetValue(Types.CameraControlProperty.Focus, out flag);
             slCCFocus.IsEnabled = caps.Supported;
             slCCFocus.StepFrequency = caps.Step;
             cbCCFocusAuto.IsEnabled = caps.AutoModeSupported;
             cbCCFocusAuto.IsChecked = flag;
 
-            caps = videoCapture.CameraControl_GetCapabilities(Types.VFCameraControlOption.VFCameraControlPan);
+            caps = videoCapture.CameraControl_GetCapabilities(Types.CameraControlProperty.Pan);
             slCCPan.Minimum = caps.Min;
             slCCPan.Maximum = caps.Max;
-            slCCPan.Value = videoCapture.CameraControl_GetValue(Types.VFCameraControlOption.VFCameraControlPan, out flag);
+            slCCPan.Value = videoCapture.CameraControl_GetValue(Types.CameraControlProperty.Pan, out flag);
             slCCPan.IsEnabled = caps.Supported;
             slCCPan.StepFrequency = caps.Step;
             cbCCPanAuto.IsEnabled = caps.AutoModeSupported;
             cbCCPanAuto.IsChecked = flag;
 
-            caps = videoCapture.CameraControl_GetCapabilities(Types.VFCameraControlOption.VFCameraControlTilt);
+            caps = videoCapture.CameraControl_GetCapabilities(Types.CameraControlProperty.Tilt);
             slCCTilt.Minimum = caps.Min;
             slCCTilt.Maximum = caps.Max;
-            slCCTilt.Value = videoCapture.CameraControl_GetValue(Types.VFCameraControlOption.VFCameraControlTilt, out flag);
+            slCCTilt.Value = videoCapture.CameraControl_GetValue(Types.CameraControlProperty.Tilt, out flag);
             slCCTilt.IsEnabled = caps.Supported;
             slCCTilt.StepFrequency = caps.Step;
             cbCCTiltAuto.IsEnabled = caps.AutoModeSupported;
             cbCCTiltAuto.IsChecked = flag;
 
-            caps = videoCapture.CameraControl_GetCapabilities(Types.VFCameraControlOption.VFCameraControlZoom);
+            caps = videoCapture.CameraControl_GetCapabilities(Types.CameraControlProperty.Zoom);
             slCCZoom.Minimum = caps.Min;
             slCCZoom.Maximum = caps.Max;
-            slCCZoom.Value = videoCapture.CameraControl_GetValue(Types.VFCameraControlOption.VFCameraControlZoom, out flag);
+            slCCZoom.Value = videoCapture.CameraControl_GetValue(Types.CameraControlProperty.Zoom, out flag);
             slCCZoom.IsEnabled = caps.Supported;
             slCCZoom.StepFrequency = caps.Step;
             cbCCZoomAuto.IsEnabled = caps.AutoModeSupported;
@@ -354,15 +359,15 @@ namespace Main_Demo
         {
             // A nullable IsChecked is treated as manual mode unless it is exactly true. The slider
             // value is sent either way.
-            videoCapture.CameraControl_SetValue(Types.VFCameraControlOption.VFCameraControlBrightness, cbCCBrightnessAuto.IsChecked == true, slCCBrightness.Value);
-            videoCapture.CameraControl_SetValue(Types.VFCameraControlOption.VFCameraControlBacklight, cbCCBacklightAuto.IsChecked == true, slCCBacklight.Value);
-            videoCapture.CameraControl_SetValue(Types.VFCameraControlOption.VFCameraControlContrast, cbCCContrastAuto.IsChecked == true, slCCContrast.Value);
-            videoCapture.CameraControl_SetValue(Types.VFCameraControlOption.VFCameraControlExposure, cbCCExposureAuto.IsChecked == true, slCCExposure.Value);
-            videoCapture.CameraControl_SetValue(Types.VFCameraControlOption.VFCameraControlFocus, cbCCFocusAuto.IsChecked == true, slCCFocus.Value);
-            videoCapture.CameraControl_SetValue(Types.VFCameraControlOption.VFCameraControlHue, cbCCHueAuto.IsChecked == true, slCCHue.Value);
-            videoCapture.CameraControl_SetValue(Types.VFCameraControlOption.VFCameraControlPan, cbCCPanAuto.IsChecked == true, slCCPan.Value);
-            videoCapture.CameraControl_SetValue(Types.VFCameraControlOption.VFCameraControlTilt, cbCCTiltAuto.IsChecked == true, slCCTilt.Value);
-            videoCapture.CameraControl_SetValue(Types.VFCameraControlOption.VFCameraControlZoom, cbCCZoomAuto.IsChecked == true, slCCZoom.Value);
+            videoCapture.CameraControl_SetValue(Types.CameraControlProperty.Brightness, cbCCBrightnessAuto.IsChecked == true, slCCBrightness.Value);
+            videoCapture.CameraControl_SetValue(Types.CameraControlProperty.BacklightCompensation, cbCCBacklightAuto.IsChecked == true, slCCBacklight.Value);
+            videoCapture.CameraControl_SetValue(Types.CameraControlProperty.Contrast, cbCCContrastAuto.IsChecked == true, slCCContrast.Value);
+            videoCapture.CameraControl_SetValue(Types.CameraControlProperty.Exposure, cbCCExposureAuto.IsChecked == true, slCCExposure.Value);
+            videoCapture.CameraControl_SetValue(Types.CameraControlProperty.Focus, cbCCFocusAuto.IsChecked == true, slCCFocus.Value);
+            videoCapture.CameraControl_SetValue(Types.CameraControlProperty.Hue, cbCCHueAuto.IsChecked == true, slCCHue.Value);
+            videoCapture.CameraControl_SetValue(Types.CameraControlProperty.Pan, cbCCPanAuto.IsChecked == true, slCCPan.Value);
+            videoCapture.CameraControl_SetValue(Types.CameraControlProperty.Tilt, cbCCTiltAuto.IsChecked == true, slCCTilt.Value);
+            videoCapture.CameraControl_SetValue(Types.CameraControlProperty.Zoom, cbCCZoomAuto.IsChecked == true, slCCZoom.Value);
         }
     }
 }
