@@ -9,7 +9,7 @@ namespace VisioForge.MediaFramework.WinRT
 
     using Windows.Devices.Enumeration;
     using Windows.Graphics.Imaging;
-        using Windows.Media.MediaProperties;
+    using Windows.Media.MediaProperties;
     using Windows.Storage;
 
     /// <summary>

@@ -12,7 +12,6 @@ namespace Windows.Devices.Enumeration
 {
     public enum DeviceClass
     {
-        All = 0,
         AudioCapture = 1,
         AudioRender = 2,
         VideoCapture = 4,
@@ -51,7 +50,7 @@ namespace Windows.Devices.Enumeration
 
         public static IAsyncOperation<DeviceInformationCollection> FindAllAsync(DeviceClass deviceClass)
         {
-            var found = StandInDevices.Where(device => deviceClass == DeviceClass.All || device.Kind == deviceClass).ToList();
+            var found = StandInDevices.Where(device => device.Kind == deviceClass).ToList();
             return Task.FromResult(new DeviceInformationCollection(found)).AsAsyncOperation();
         }
 

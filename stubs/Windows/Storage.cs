@@ -17,7 +17,6 @@ namespace Windows.Storage
     public enum CreationCollisionOption
     {
         ReplaceExisting = 1,
-        FailIfExists = 2,
     }
 
     public sealed class StorageFolder
@@ -52,7 +51,7 @@ namespace Windows.Storage
             string path = System.IO.Path.Combine(Path, desiredName);
             return Task.Run(() =>
             {
-                using (new FileStream(path, options == CreationCollisionOption.FailIfExists ? FileMode.CreateNew : FileMode.Create))
+                using (new FileStream(path, FileMode.Create))
                 {
                 }
 
@@ -148,7 +147,7 @@ namespace Windows.Storage
 
 namespace Windows.Storage.Streams
 {
-    public interface IRandomAccessStream : IDisposable
+    public interface IRandomAccessStream
     {
         ulong Size { get; }
     }
@@ -174,10 +173,5 @@ namespace Windows.Storage.Streams
         }
 
         public string ContentType { get; }
-
-        public void Dispose()
-        {
-            Stream.Dispose();
-        }
     }
 }

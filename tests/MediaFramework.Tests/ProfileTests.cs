@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using VisioForge.MediaFramework.WinRT;
 using VisioForge.MediaFramework.WinRT.Classes;
 using VisioForge.MediaFramework.WinRT.Types;
+using Windows.Media.MediaProperties;
 using Xunit;
 
 namespace MediaFramework.Tests
@@ -13,6 +14,18 @@ namespace MediaFramework.Tests
     /// </summary>
     public class ProfileTests
     {
+        private static void Check(MediaEncodingProfile profile, string container, bool video)
+        {
+            Assert.Equal(container, profile.Container.Subtype);
+            Assert.Equal(video, profile.Video != null);
+            if (video)
+            {
+                Assert.Equal("320x240, 15/1 fps, 500000 bps, pixel aspect 4/3", profile.Video.ToString().Substring(profile.Video.Subtype.Length + 1));
+            }
+
+            Assert.Equal("32000 Hz, 2 ch, 24 bits, 160000 bps", profile.Audio.ToString().Substring(profile.Audio.Subtype.Length + 1));
+        }
+
         [Theory]
         [InlineData(MediaFormat.WMV, "ASF", true)]
         [InlineData(MediaFormat.MP4, "MPEG4", true)]
@@ -26,14 +39,7 @@ namespace MediaFramework.Tests
                 new VFAudioEncodingParameters { Quality = EncodingQuality.Low, SampleRate = 32000, Channels = 2, BPS = 24, Bitrate = 160000 },
                 null);
 
-            Assert.Equal(container, profile.Container.Subtype);
-            Assert.Equal(video, profile.Video != null);
-            if (video)
-            {
-                Assert.Equal("320x240, 15/1 fps, 500000 bps, pixel aspect 4/3", profile.Video.ToString().Substring(profile.Video.Subtype.Length + 1));
-            }
-
-            Assert.Equal("32000 Hz, 2 ch, 24 bits, 160000 bps", profile.Audio.ToString().Substring(profile.Audio.Subtype.Length + 1));
+            Check(profile, container, video);
         }
 
         [Theory]
@@ -49,14 +55,7 @@ namespace MediaFramework.Tests
                 new AudioEncodingOptions { AudioProperties = VideoQuality.Low, SampleRate = 32000, ChannelCount = 2, BitsPerSample = 24, Bitrate = 160000 },
                 null);
 
-            Assert.Equal(container, profile.Container.Subtype);
-            Assert.Equal(video, profile.Video != null);
-            if (video)
-            {
-                Assert.Equal("320x240, 15/1 fps, 500000 bps, pixel aspect 4/3", profile.Video.ToString().Substring(profile.Video.Subtype.Length + 1));
-            }
-
-            Assert.Equal("32000 Hz, 2 ch, 24 bits, 160000 bps", profile.Audio.ToString().Substring(profile.Audio.Subtype.Length + 1));
+            Check(profile, container, video);
         }
 
         [Fact]
