@@ -49,7 +49,7 @@ namespace Windows.Media.Capture
         public StreamingCaptureMode StreamingCaptureMode { get; set; }
     }
 
-    public sealed class MediaCapture
+    public sealed class MediaCapture : IDisposable
     {
         private readonly Dictionary<MediaStreamType, List<VideoEffectDefinition>> effects = new Dictionary<MediaStreamType, List<VideoEffectDefinition>>();
 
@@ -58,6 +58,8 @@ namespace Windows.Media.Capture
         private DeviceInformation audioDevice;
 
         private StorageFile recordFile;
+
+        private bool disposed;
 
         public VideoDeviceController VideoDeviceController { get; private set; }
 
@@ -158,6 +160,14 @@ namespace Windows.Media.Capture
             });
         }
 
+        /// <summary>
+        /// Releases the devices; the capture object cannot be used after it.
+        /// </summary>
+        public void Dispose()
+        {
+            disposed = true;
+        }
+
         private List<VideoEffectDefinition> Effects(MediaStreamType mediaStreamType)
         {
             List<VideoEffectDefinition> list;
@@ -174,6 +184,11 @@ namespace Windows.Media.Capture
         {
             return Task.Run(() =>
             {
+                if (disposed)
+                {
+                    throw new ObjectDisposedException(nameof(MediaCapture));
+                }
+
                 if (VideoDeviceController == null)
                 {
                     throw new InvalidOperationException("The capture object has not been initialized.");

@@ -147,7 +147,7 @@ namespace Windows.Storage
 
 namespace Windows.Storage.Streams
 {
-    public interface IRandomAccessStream
+    public interface IRandomAccessStream : IDisposable
     {
         ulong Size { get; }
     }
@@ -173,5 +173,10 @@ namespace Windows.Storage.Streams
         }
 
         public string ContentType { get; }
+
+        public void Dispose()
+        {
+            Stream.Dispose();
+        }
     }
 }
