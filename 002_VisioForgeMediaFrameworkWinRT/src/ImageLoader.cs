@@ -31,9 +31,8 @@ namespace VisioForge.MediaFramework.WinRT
         /// </returns>
         private static async Task<BitmapDecoder> GetMediaDecoderAsync(Windows.Storage.Streams.IRandomAccessStreamWithContentType stream, string filename)
         {
-            // The extension match is case-sensitive, so ".JPG" or ".Png" falls to the default
-            // branch and yields no decoder.
-            string ext = Path.GetExtension(filename);
+            // The extension is matched in lower case, so ".JPG" or ".Png" chooses its decoder too.
+            string ext = Path.GetExtension(filename).ToLowerInvariant();
             switch (ext)
             {
                 case ".jpg":
@@ -87,8 +86,8 @@ namespace VisioForge.MediaFramework.WinRT
         public static async Task<ImageFrame> LoadFrameAsync(StorageFolder folder, string filename)
         {
             var file = await folder.GetFileAsync(filename).AsTask().ConfigureAwait(false);
-            // The opened stream is never disposed here and stays open after the frame is read.
-            var stream = await file.OpenReadAsync().AsTask().ConfigureAwait(false);
+            // The opened stream is disposed when the method returns.
+            using var stream = await file.OpenReadAsync().AsTask().ConfigureAwait(false);
             var decoder = await GetMediaDecoderAsync(stream, filename).ConfigureAwait(false);
             if (decoder == null)
             {

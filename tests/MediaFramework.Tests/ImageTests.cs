@@ -1,3 +1,4 @@
+using System.IO;
 using System.Threading.Tasks;
 using VisioForge.MediaFramework.WinRT;
 using VisioForge.MediaFramework.WinRT.Classes;
@@ -13,18 +14,28 @@ namespace MediaFramework.Tests
         private readonly Files files = new Files();
 
         [Fact]
-        public async Task An_extension_not_written_in_lower_case_gives_an_empty_frame()
+        public async Task An_extension_in_upper_case_decodes_and_every_load_closes_its_file()
         {
             files.Png("logo.PNG", 2, 2);
+            files.Png("logo.bmp", 2, 2);
             var folder = await files.Folder();
 
             var data = await ImageHelper.LoadImageToArray(folder, "logo.PNG");
             var frame = await ImageLoader.LoadFrameAsync(folder, "logo.PNG");
+            var unsupported = await ImageHelper.LoadImageToArray(folder, "logo.bmp");
+            var unsupportedFrame = await ImageLoader.LoadFrameAsync(folder, "logo.bmp");
 
-            Assert.Null(data.Buffer);
-            Assert.Equal(0u, data.Width);
-            Assert.Null(frame.Buffer);
-            Assert.Equal(0u, frame.Height);
+            Assert.Equal(16, data.Buffer.Length);
+            Assert.Equal(data.Buffer, frame.Buffer);
+            Assert.Null(unsupported.Buffer);
+            Assert.Null(unsupportedFrame.Buffer);
+            // A file still open elsewhere cannot be opened for exclusive use.
+            foreach (var name in new[] { "logo.PNG", "logo.bmp" })
+            {
+                using (new FileStream(Path.Combine(files.Path, name), FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+                {
+                }
+            }
         }
 
         [Fact]

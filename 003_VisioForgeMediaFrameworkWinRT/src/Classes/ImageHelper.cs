@@ -14,11 +14,11 @@ namespace VisioForge.MediaFramework.WinRT.Classes
 
         /// <summary>
         /// Chooses the decoder from the file extension only, not from the stream content. The match
-        /// is case-sensitive, so ".JPG" or ".Png" falls through and yields null.
+        /// is made in lower case, so ".JPG" or ".Png" chooses its decoder too.
         /// </summary>
         private static async Task<BitmapDecoder> GetProperDecoder(IRandomAccessStreamWithContentType stream, string imagePath)
         {
-            string format = Path.GetExtension(imagePath);
+            string format = Path.GetExtension(imagePath).ToLowerInvariant();
 
             switch (format)
             {
@@ -39,7 +39,7 @@ namespace VisioForge.MediaFramework.WinRT.Classes
         public static async Task<ImageData> LoadImageToArray(StorageFolder folder, string filename)
         {
             var file = await folder.GetFileAsync(filename).AsTask().ConfigureAwait(false);
-            var fileStream = await file.OpenReadAsync().AsTask().ConfigureAwait(false);
+            using var fileStream = await file.OpenReadAsync().AsTask().ConfigureAwait(false);
 
             // The filename passed here is only used for its extension. The decoder reads from the
             // stream that was already opened.
