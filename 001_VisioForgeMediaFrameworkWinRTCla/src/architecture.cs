@@ -68,7 +68,7 @@ namespace VisioForge.MediaFramework.WinRT.Classes
         public uint Height;
         public byte[] Pixels;
     }
-    internal class TextOverlaySettings
+    internal struct TextOverlaySettings
     {
         public bool Enabled;
         public bool Shadow;

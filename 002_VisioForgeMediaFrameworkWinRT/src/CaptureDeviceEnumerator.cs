@@ -37,9 +37,9 @@ namespace VisioForge.MediaFramework.WinRT
 
             try
             {
-                // GetResults is called without awaiting, so it succeeds only if the search has
-                // already completed; otherwise it throws and the catch reports the message.
-                devices = DeviceInformation.FindAllAsync(DeviceClass.VideoCapture).GetResults();
+                // The method is synchronous, so it waits for the search to complete before it
+                // reads the results.
+                devices = DeviceInformation.FindAllAsync(DeviceClass.VideoCapture).AsTask().GetAwaiter().GetResult();
 
                 // An empty device list counts as failure, with names left empty and devices
                 // possibly non-null.

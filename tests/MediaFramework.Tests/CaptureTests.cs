@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.InteropServices;
 using System.Threading.Tasks;
 using VisioForge.MediaFramework.WinRT.Classes;
 using VisioForge.MediaFramework.WinRT.Types;
@@ -160,7 +161,7 @@ namespace MediaFramework.Tests
         }
 
         [Fact]
-        public async Task A_text_logo_count_covers_every_logo_while_the_indexes_cover_the_streams_own_and_each_simple_effect_has_its_own_set()
+        public async Task A_text_logo_count_covers_the_streams_own_logos_as_the_indexes_do_and_each_simple_effect_has_its_own_set()
         {
             var capture = await Chosen("YUY2 640x480");
             var device = await Started(capture);
@@ -172,7 +173,8 @@ namespace MediaFramework.Tests
 
             var preview = device.GetEffects(MediaStreamType.VideoPreview);
             var record = device.GetEffects(MediaStreamType.VideoRecord);
-            Assert.Equal(2, preview[0].Properties["text_logos_count"]);
+            Assert.Equal(1, preview[0].Properties["text_logos_count"]);
+            Assert.Equal(2, record[0].Properties["text_logos_count"]);
             Assert.Equal("Unregistered version!", Text(preview[0], "text_logo_text_0"));
             Assert.Null(Text(preview[0], "text_logo_text_1"));
             Assert.Equal("record only", Text(record[0], "text_logo_text_0"));
@@ -191,10 +193,57 @@ namespace MediaFramework.Tests
             Assert.Equal(48000u, audio.SampleRate);
 
             capture.StopDevice();
+            await Assert.ThrowsAsync<ObjectDisposedException>(() => device.StartPreviewAsync().AsTask());
             capture.Audio_Record = false;
             device = await Started(capture);
             audio = (AudioEncodingProperties)device.AudioDeviceController.GetMediaStreamProperties(MediaStreamType.Audio);
             Assert.Equal(44100u, audio.SampleRate);
+        }
+
+        [Fact]
+        public async Task An_audio_only_source_records_from_the_microphone_alone()
+        {
+            var capture = await Chosen("YUY2 640x480", "PCM 48000 Hz 2 ch 16 bps");
+            capture.Source = SourceKind.AudioSource;
+            capture.Output_File = await files.Create("capture.wma");
+            capture.Output_Format = MediaFormat.WMA;
+
+            await capture.StartDevice();
+            Assert.True(await capture.StartCapture());
+
+            Assert.Contains("video device: none\naudio device: Stand-in Microphone\n", files.Read(capture.Output_File));
+        }
+
+        [Fact]
+        public async Task The_internal_capture_engine_records_an_audio_only_source_counts_each_streams_logos_and_StopDevice_releases_it()
+        {
+            var engine = new CaptureEngine();
+            await engine.Init();
+            engine.Source = StreamSourceType.AudioSource;
+            engine.Audio_Record = true;
+            engine.Audio_CaptureDevice = engine.Audio_CaptureDevices.First();
+            engine.Output_File = await files.Create("capture.wma");
+            engine.Output_Format = OutputFormat.WMA;
+            await engine.StartDevice();
+            var screen = new CaptureElement();
+            await engine.StartPreview(screen);
+            var device = screen.Source;
+
+            engine.Video_Effects_Add_TextLogo(false, true, 0, 0, "record only", "Arial", 20, Colors.Black);
+            await engine.Video_Effects_Update();
+            Assert.True(await engine.StartCapture());
+            await engine.StopCapture();
+            engine.StopDevice();
+
+            Assert.Equal(1, device.GetEffects(MediaStreamType.VideoPreview)[0].Properties["text_logos_count"]);
+            Assert.Contains("video device: none\naudio device: Stand-in Microphone\n", files.Read(engine.Output_File));
+            await Assert.ThrowsAsync<ObjectDisposedException>(() => device.StartPreviewAsync().AsTask());
+        }
+
+        [Fact]
+        public void The_effect_parameters_block_lays_its_text_settings_inline()
+        {
+            Assert.Equal(Marshal.SizeOf<TextOverlaySettings>(), (int)(Marshal.OffsetOf<EffectParameters>("Logo") - Marshal.OffsetOf<EffectParameters>("Text")));
         }
 
         [Fact]

@@ -585,6 +585,10 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
                     var captureDevice = captureDevices.ElementAt(videoCaptureDevices.IndexOf(this.Video_CaptureDevice));
                     settings.VideoDeviceId = captureDevice.Id;
                 }
+                else
+                {
+                    settings.StreamingCaptureMode = StreamingCaptureMode.Audio;
+                }
 
                 // The audio device is set only when Audio_Record is true. Otherwise MediaCapture
                 // picks its own audio input.
@@ -598,7 +602,10 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
 
                 // The preview format is applied only after InitializeAsync, because the controller
                 // exposes its stream properties only once initialized.
-                await SetVideoCaptureFormatAsync();
+                if (this.Source == StreamSourceType.VideoSource)
+                {
+                    await SetVideoCaptureFormatAsync();
+                }
             }
         }
 
@@ -608,11 +615,13 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
         }
 
         /// <summary>
-        /// Only drops the reference. It does not stop preview or recording first, so those should
-        /// be stopped before this is called.
+        /// Disposes the capture object, which releases the devices, and drops the reference. It
+        /// does not stop preview or recording first, so those should be stopped before this is
+        /// called.
         /// </summary>
         public void StopDevice()
         {
+            this.mediaCapture?.Dispose();
             this.mediaCapture = null;
         }
 
@@ -641,8 +650,8 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
 
         /// <summary>
         /// The profile is built from the current property values at the moment of the call, so
-        /// changes made after this do not affect a recording in progress. The method returns false
-        /// even when recording starts.
+        /// changes made after this do not affect a recording in progress. The method returns true
+        /// once recording has started.
         /// </summary>
         private async System.Threading.Tasks.Task<bool> StartCaptureAsync()
         {
@@ -674,7 +683,7 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
             await this.mediaCapture.StartRecordToStorageFileAsync(mep, this.Output_File);
 
 
-            return false;
+            return true;
         }
 
         public IAsyncOperation<bool> StartCapture()
@@ -807,6 +816,10 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
                 ret.Add(vp);
             }
 
+            // A temporary capture object is disposed so that it does not keep the device open.
+            if (mediaCaptureTemp != this.mediaCapture)
+                mediaCaptureTemp.Dispose();
+
             mediaCaptureTemp = null;
 
             return ret;
@@ -849,6 +862,10 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
 
                 ret.Add(vp);
             }
+
+            // A temporary capture object is disposed so that it does not keep the device open.
+            if (mediaCaptureTemp != this.mediaCapture)
+                mediaCaptureTemp.Dispose();
 
             mediaCaptureTemp = null;
 
@@ -915,9 +932,7 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
                 return;
 
             // Each enabled logo's keys end with its index n. n counts only the logos written, so
-            // the indices stay contiguous from 0.
-            properties.Add("text_logos_count", this.textLogos.Count);
-
+            // the indices stay contiguous from 0, and n is written as the count after the loop.
             int n = 0;
             foreach (RenderSettings item in this.textLogos)
             {
@@ -954,9 +969,12 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
                 properties.Add("text_logo_pa_" + n, (int)item.Overlay);
                 properties.Add("text_logo_rd_" + n, (int)item.Blend);
                 properties.Add("text_logo_ta_" + n, (int)item.Crop);
+                properties.Add("text_logo_ww_" + n, (int)item.Filter);
                 
                 n++;
             }
+
+            properties.Add("text_logos_count", n);
         }
 
         private void Video_Effects_ImageLogo_AddToProperties(bool preview, ref Windows.Foundation.Collections.PropertySet properties)
@@ -964,9 +982,7 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
             if (this.imageLogos.Count == 0)
                 return;
 
-            properties.Add("image_logos_count", this.imageLogos.Count);
-
-
+            // As with text logos, n counts only the logos written and is the count.
             int n = 0;
             foreach (ImageLogo item in this.imageLogos)
             {
@@ -986,6 +1002,8 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
 
                 n++;
             }
+
+            properties.Add("image_logos_count", n);
         }
 
         private void Video_Effects_Add_AddToProperties(bool preview, ref Windows.Foundation.Collections.PropertySet properties, CaptureOptions item)
@@ -1161,7 +1179,7 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
 
         /// <summary>
         /// Sets IsScalingEnabled to true so the font fields are read as set. Filter receives
-        /// wordWrapping but is not written to the property set.
+        /// wordWrapping.
         /// </summary>
         public void Video_Effects_Add_TextLogo(bool preview, bool capture, int x, int y, string text, string fontFamily, int fontSize, Windows.UI.Color fontColor,
             FontWeight fontWeight, FontStyle fontStyle,

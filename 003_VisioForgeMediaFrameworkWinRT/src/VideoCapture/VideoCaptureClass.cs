@@ -776,6 +776,10 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
 
                     captureInitSettings.VideoDeviceId = videoCaptureInfo.Id;
                 }
+                else
+                {
+                    captureInitSettings.StreamingCaptureMode = StreamingCaptureMode.Audio;
+                }
 
                 // Capture audio
                 if (this.Audio_Record)
@@ -793,7 +797,10 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
                 // The video format is applied after InitializeAsync, because the device
                 // controller's stream properties are only available once the capture object is
                 // initialized. The audio format is applied the same way when audio is recorded.
-                await this.ApplyVideoFormat();
+                if (this.Source == SourceKind.VideoSource)
+                {
+                    await this.ApplyVideoFormat();
+                }
 
                 if (this.Audio_Record)
                 {
@@ -809,8 +816,9 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
 
         public void StopDevice()
         {
-            // The capture object reference is dropped here, and every guarded method then returns
-            // its default value.
+            // The capture object is disposed, which releases the camera and microphone, and its
+            // reference is dropped, so every guarded method then returns its default value.
+            mediaCapture?.Dispose();
             mediaCapture = null;
         }
 
@@ -1103,6 +1111,12 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
                 result.Add(vProps);
             }
 
+            // A temporary capture object is disposed so that it does not keep the device open.
+            if (capture != this.mediaCapture)
+            {
+                capture.Dispose();
+            }
+
             capture = null;
 
             return result;
@@ -1143,6 +1157,12 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
             {
                 AudioEncodingProperties vProps = (AudioEncodingProperties)x;
                 result.Add(vProps);
+            }
+
+            // A temporary capture object is disposed so that it does not keep the device open.
+            if (capture != this.mediaCapture)
+            {
+                capture.Dispose();
             }
 
             capture = null;
@@ -1201,10 +1221,8 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
             }
             int idx = 0;
 
-            // The count written here is the total number of text logos, not the number that pass
-            // the preview or capture filter below. Indexed keys run from 0 up to the number of
-            // logos that passed, so they can be fewer than this count.
-            propertySet.Add("text_logos_count", this.FTextLogos.Count);
+            // The count written after the loop is the number of text logos that pass the preview
+            // or capture filter below, so indexed keys run from 0 to count - 1.
             foreach (var logo in this.FTextLogos)
             {
                 // A logo goes into the preview set only when Preview is true and into the capture
@@ -1231,10 +1249,13 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
                     propertySet.Add("text_logo_pa_" + idx, (int)logo.ParagraphAlignment);
                     propertySet.Add("text_logo_rd_" + idx, (int)logo.ReadingDirection);
                     propertySet.Add("text_logo_ta_" + idx, (int)logo.TextAlignment);
+                    propertySet.Add("text_logo_ww_" + idx, (int)logo.WordWrapping);
 
                     idx++;
                 }
             }
+
+            propertySet.Add("text_logos_count", idx);
         }
 
         private void AddImageLogos(bool capture, ref PropertySet propertySet)
@@ -1245,9 +1266,8 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
             }
             int idx = 0;
 
-            // As with text logos, this count covers every image logo, while the indexed keys only
-            // cover the logos selected for this stream.
-            propertySet.Add("image_logos_count", this.FImageLogos.Count);
+            // As with text logos, the count written after the loop covers only the logos selected
+            // for this stream, as the indexed keys do.
             foreach (var logo in this.FImageLogos)
             {
                 if ((capture && logo.Capture) || (!capture && logo.Preview))
@@ -1261,6 +1281,8 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
                     idx++;
                 }
             }
+
+            propertySet.Add("image_logos_count", idx);
         }
 
         private void AddVideoEffect(bool capture, ref PropertySet propertySet, VFVideoEffect effect)
