@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using VisioForge.MediaFramework.WinRT.Classes;
+using VisioForge.MediaFramework.WinRT.Classes.D2DTypes;
 using VisioForge.MediaFramework.WinRT.Types;
 using VisioForge.MediaFramework.WinRT.VideoEdit;
 using Windows.UI;
@@ -76,6 +77,26 @@ namespace MediaFramework.Tests
             Assert.Equal(new[] { "Transcoding failed.", reason }, errors.Skip(errors.Count - 2));
             Assert.False(File.Exists(editor.Output_File.Path));
             Assert.Equal(0, completed);
+        }
+
+        [Fact]
+        public async Task The_internal_editor_passes_the_word_wrapping_and_reports_why_a_transcode_could_not_be_prepared()
+        {
+            var editor = new VideoEditor();
+            editor.OnError += (sender, e) => { lock (errors) { errors.Add(e.Message); } };
+            editor.Source_File = await files.Create("clip.mp4", 64);
+            editor.Output_File = await files.Create("out.mp4");
+            editor.Output_Format = MediaFormat.MP4;
+            editor.Video_Effects_Add_TextLogo(0, 0, "title", "Arial", 12, Colors.Black, FontWeight.DWRITE_FONT_WEIGHT_THIN, FontStyle.DWRITE_FONT_STYLE_NORMAL,
+                FontStretch.DWRITE_FONT_STRETCH_UNDEFINED, TextAlignment.DWRITE_TEXT_ALIGNMENT_LEADING, ParagraphAlignment.DWRITE_PARAGRAPH_ALIGNMENT_NEAR,
+                WordWrapping.DWRITE_WORD_WRAPPING_NO_WRAP, ReadingDirection.DWRITE_READING_DIRECTION_LEFT_TO_RIGHT);
+
+            Assert.True(await editor.Start());
+            Assert.Contains("  text_logo_ww_0 = 1\n", files.Read(editor.Output_File));
+
+            editor.Output_File = null;
+            Assert.False(await editor.Start());
+            Assert.Equal(new[] { "Value cannot be null. (Parameter 'destination')" }, errors);
         }
 
         [Fact]

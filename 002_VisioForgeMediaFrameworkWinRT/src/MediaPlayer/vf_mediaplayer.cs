@@ -561,6 +561,7 @@ namespace VisioForge.MediaFramework.WinRT.MediaPlayer
                 overlays.Add("text_logo_pa_" + i, (int)item.Overlay);
                 overlays.Add("text_logo_rd_" + i, (int)item.Blend);
                 overlays.Add("text_logo_ta_" + i, (int)item.Crop);
+                overlays.Add("text_logo_ww_" + i, (int)item.Filter);
 
                 i++;
             }

@@ -320,6 +320,9 @@ namespace VisioForge.MediaFramework.WinRT.VideoEdit
         /// <returns>Task object</returns>
         private async Task<bool> Start_Internal()
         {
+            // The token is taken before the transcode is prepared, so a Cancel made meanwhile,
+            // which replaces the token source, still cancels this run.
+            var cancellationToken = _cancellationToken.Token;
             try
             {
                 var videoSettings = new EncodingSettings()
@@ -365,7 +368,7 @@ namespace VisioForge.MediaFramework.WinRT.VideoEdit
 
                     // Cancelling the token makes this await throw. The catch below then returns
                     // false, and OnComplete is not raised.
-                    await prepareOp.TranscodeAsync().AsTask(_cancellationToken.Token, progressObj);
+                    await prepareOp.TranscodeAsync().AsTask(cancellationToken, progressObj);
 
                     if (OnComplete != null)
                     {
@@ -382,8 +385,13 @@ namespace VisioForge.MediaFramework.WinRT.VideoEdit
                     return false;
                 }
             }
-            catch (Exception)
+            catch (OperationCanceledException)
             {
+                return false;
+            }
+            catch (Exception ex)
+            {
+                this.RaiseErrorEvent(DebugLevel.Error, ex.Message);
                 return false;
             }
         }
@@ -396,7 +404,8 @@ namespace VisioForge.MediaFramework.WinRT.VideoEdit
         {
             try
             {
-                // Exceptions inside Start_Internal are caught there and surface as a false result.
+                // Exceptions inside Start_Internal are caught there, reported through OnError
+                // unless the run was cancelled, and surface as a false result.
                 // This catch only sees failures that occur while the task is being created.
                 return Start_Internal().AsAsyncOperation();
             }
@@ -553,6 +562,7 @@ namespace VisioForge.MediaFramework.WinRT.VideoEdit
                 videoEffects.Add($"text_logo_pa_{i}", (int)(value.Overlay));
                 videoEffects.Add($"text_logo_rd_{i}", (int)(value.Blend));
                 videoEffects.Add($"text_logo_ta_{i}", (int)(value.Crop));
+                videoEffects.Add($"text_logo_ww_{i}", (int)(value.Filter));
 
                 i++;
             }

@@ -356,6 +356,7 @@ namespace VisioForge.MediaFramework.WinRT.MediaPlayer
                 propertySet.Add("text_logo_pa_" + i, (int)textLogo.ParagraphAlignment);
                 propertySet.Add("text_logo_rd_" + i, (int)textLogo.ReadingDirection);
                 propertySet.Add("text_logo_ta_" + i, (int)textLogo.TextAlignment);
+                propertySet.Add("text_logo_ww_" + i, (int)textLogo.WordWrapping);
 
                 ++i;
             }

@@ -115,6 +115,10 @@ namespace VisioForge.MediaFramework.WinRT.VideoEdit
 
         private async Task<bool> Start_()
         {
+            // cts.Token is read when Start begins. Cancel replaces cts afterwards, so later runs
+            // get a fresh token that is not cancelled, while this run still sees the
+            // cancellation, even one made while the transcode is being prepared.
+            var token = cts.Token;
             try
             {
                 // encoding settings
@@ -158,10 +162,7 @@ namespace VisioForge.MediaFramework.WinRT.VideoEdit
                 if (result.CanTranscode)
                 {
                     Progress<double> progress = new Progress<double>(Progress);
-                    // cts.Token is read here, at the start of the transcode. Cancel replaces cts
-                    // afterwards, so later runs get a fresh token that is not cancelled, while
-                    // this run still sees the cancellation.
-                    var transcoding = result.TranscodeAsync().AsTask(cts.Token, progress);
+                    var transcoding = result.TranscodeAsync().AsTask(token, progress);
                     await transcoding;
 
                     // OnComplete is only raised when the transcode finishes without an exception.
@@ -181,15 +182,21 @@ namespace VisioForge.MediaFramework.WinRT.VideoEdit
                     return false;
                 }
             }
-            catch
+            catch (OperationCanceledException)
             {
+                return false;
+            }
+            catch (Exception ex)
+            {
+                OnErrorS(DebugLevel.Error, ex.Message);
                 return false;
             }
         }
 
         /// <summary>
-        /// Exceptions raised while the transcode is running are already absorbed by Start_, which
-        /// gives false. Null is returned only if wrapping the task fails synchronously.
+        /// Exceptions raised while the transcode is running are already caught by Start_, which
+        /// reports them through OnError unless the run was cancelled, and gives false. Null is
+        /// returned only if wrapping the task fails synchronously.
         /// </summary>
         public IAsyncOperation<bool> Start()
         {
@@ -350,6 +357,7 @@ namespace VisioForge.MediaFramework.WinRT.VideoEdit
                 propertySet.Add("text_logo_pa_" + i, (int)logo.ParagraphAlignment);
                 propertySet.Add("text_logo_rd_" + i, (int)logo.ReadingDirection);
                 propertySet.Add("text_logo_ta_" + i, (int)logo.TextAlignment);
+                propertySet.Add("text_logo_ww_" + i, (int)logo.WordWrapping);
 
                 i++;
             }
