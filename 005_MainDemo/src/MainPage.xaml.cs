@@ -69,7 +69,14 @@ namespace Main_Demo
             videoCapture.Source = Types.SourceKind.VideoSource;
 
             // A device and a format must be selected. The page load selects the first of each when
-            // any exist.
+            // any exist; with none (no camera, or no audio device while audio is recorded) the
+            // preview is not started.
+            if (cbVideoSource.SelectedItem == null || cbVideoFormat.SelectedItem == null ||
+                ((cbAudioRecord.IsChecked ?? false) && (cbAudioSource.SelectedItem == null || cbAudioFormat.SelectedItem == null)))
+            {
+                return;
+            }
+
             videoCapture.Video_CaptureDevice = cbVideoSource.SelectedItem.ToString();
             videoCapture.Video_CaptureDevice_Format = cbVideoFormat.SelectedItem.ToString();
 
