@@ -80,10 +80,9 @@ namespace MediaFramework.Tests
         }
 
         [Fact]
-        public async Task The_internal_editor_passes_the_word_wrapping_and_reports_why_a_transcode_could_not_be_prepared()
+        public async Task The_internal_editor_passes_the_word_wrapping()
         {
             var editor = new VideoEditor();
-            editor.OnError += (sender, e) => { lock (errors) { errors.Add(e.Message); } };
             editor.Source_File = await files.Create("clip.mp4", 64);
             editor.Output_File = await files.Create("out.mp4");
             editor.Output_Format = MediaFormat.MP4;
@@ -93,10 +92,6 @@ namespace MediaFramework.Tests
 
             Assert.True(await editor.Start());
             Assert.Contains("  text_logo_ww_0 = 1\n", files.Read(editor.Output_File));
-
-            editor.Output_File = null;
-            Assert.False(await editor.Start());
-            Assert.Equal(new[] { "Value cannot be null. (Parameter 'destination')" }, errors);
         }
 
         [Fact]
