@@ -3,93 +3,94 @@ namespace VisioForge.MediaFramework.WinRT
     using Windows.UI.Xaml;
 
     /// <summary>
-    /// The capture options.
+    /// One simple video effect: its type, its value, and whether it applies to the preview and to the
+    /// capture.
     /// </summary>
     internal class CaptureOptions
     {
         /// <summary>
-        /// The _device.
+        /// The _effect type.
         /// </summary>
-        private Classes.VideoEffect _device;
+        private Classes.VideoEffect _effectType;
 
         /// <summary>
-        /// The _scale.
+        /// The _value.
         /// </summary>
-        private double _scale;
+        private double _value;
 
         /// <summary>
-        /// The _is muted.
+        /// The _preview.
         /// </summary>
-        private bool _isMuted;
+        private bool _preview;
 
         /// <summary>
-        /// The _is stretched.
+        /// The _capture.
         /// </summary>
-        private bool _isStretched;
+        private bool _capture;
 
         /// <summary>
-        /// Gets or sets the device.
+        /// Gets or sets the effect type.
         /// </summary>
-        public Classes.VideoEffect Device
+        public Classes.VideoEffect EffectType
         {
-            // Plain storage with no checks: Device may be null and Scale may be zero or negative.
+            // Plain storage with no checks: Value may be zero or negative.
             get
             {
-                return this._device;
+                return this._effectType;
             }
 
             set
             {
-                this._device = value;
+                this._effectType = value;
             }
         }
 
         /// <summary>
-        /// Gets or sets the scale.
+        /// Gets or sets the value.
         /// </summary>
-        public double Scale
+        public double Value
         {
             get
             {
-                return this._scale;
+                return this._value;
             }
 
             set
             {
-                this._scale = value;
+                this._value = value;
             }
         }
 
         /// <summary>
-        /// Gets or sets a value indicating whether muted.
+        /// Gets or sets a value indicating whether the effect applies to the preview.
         /// </summary>
-        public bool IsMuted
+        public bool Preview
         {
-            // IsMuted and IsStretched are stored flags only; nothing in this class acts on them.
+            // Preview and Capture are stored flags only; nothing in this class acts on them.
             get
             {
-                return this._isMuted;
+                return this._preview;
             }
 
             set
             {
-                this._isMuted = value;
+                this._preview = value;
             }
         }
 
         /// <summary>
-        /// Gets or sets a value indicating whether stretched.
+        /// Gets or sets a value indicating whether the effect applies to the capture.
         /// </summary>
-        public bool IsStretched
+        public bool Capture
         {
             get
             {
-                return this._isStretched;
+                return this._capture;
             }
 
             set
             {
-                this._isStretched = value;
+                this._capture = value;
             }
         }
     }

@@ -3,34 +3,35 @@ namespace VisioForge.MediaFramework.WinRT
     using VisioForge.MediaFramework.WinRT.Classes.D2DTypes;
 
     /// <summary>
-    /// The render settings.
+    /// The settings of one text logo, as the capture engine, the player host and the editor queue it.
     /// </summary>
     internal class RenderSettings
     {
         /// <summary>
-        /// A value indicating whether preview is enabled.
+        /// A value indicating whether the logo is drawn on the preview.
         /// </summary>
-        public bool IsPreviewEnabled;
+        public bool Preview;
 
         /// <summary>
-        /// A value indicating whether overlay is enabled.
+        /// A value indicating whether the logo is drawn on the capture.
         /// </summary>
-        public bool IsOverlayEnabled;
+        public bool Capture;
 
         /// <summary>
-        /// A value indicating whether scaling is enabled.
+        /// A value indicating whether the font weight, style, stretch, alignment, wrapping and reading
+        /// direction below are set.
         /// </summary>
-        public bool IsScalingEnabled;
+        public bool AdditionalParameters;
 
         /// <summary>
-        /// The brightness.
+        /// The X position.
         /// </summary>
-        public int Brightness;
+        public int X;
 
         /// <summary>
-        /// The contrast.
+        /// The Y position.
         /// </summary>
-        public int Contrast;
+        public int Y;
 
         /// <summary>
         /// A value indicating whether the image is mirrored.
@@ -38,9 +39,9 @@ namespace VisioForge.MediaFramework.WinRT
         public bool IsMirrored;
 
         /// <summary>
-        /// The rotation.
+        /// The font size.
         /// </summary>
-        public int Rotation;
+        public int FontSize;
 
         /// <summary>
         /// The font color.
@@ -48,39 +49,39 @@ namespace VisioForge.MediaFramework.WinRT
         public Windows.UI.Color FontColor;
 
         /// <summary>
-        /// The effect.
+        /// The font weight.
         /// </summary>
-        public FontWeight Effect;
+        public FontWeight FontWeight;
 
         /// <summary>
-        /// The scale.
+        /// The font style.
         /// </summary>
-        public FontStyle Scale;
+        public FontStyle FontStyle;
 
         /// <summary>
-        /// The color transform.
+        /// The font stretch.
         /// </summary>
-        public FontStretch ColorTransform;
+        public FontStretch FontStretch;
 
         /// <summary>
-        /// The crop.
+        /// The text alignment.
         /// </summary>
-        public TextAlignment Crop;
+        public TextAlignment TextAlignment;
 
         /// <summary>
-        /// The overlay.
+        /// The paragraph alignment.
         /// </summary>
-        public ParagraphAlignment Overlay;
+        public ParagraphAlignment ParagraphAlignment;
 
         /// <summary>
-        /// The filter.
+        /// The word wrapping.
         /// </summary>
-        public WordWrapping Filter;
+        public WordWrapping WordWrapping;
 
         /// <summary>
-        /// The blend.
+        /// The reading direction.
         /// </summary>
-        public ReadingDirection Blend;
+        public ReadingDirection ReadingDirection;
 
         /// <summary>
         /// The crop left.
@@ -193,14 +194,14 @@ namespace VisioForge.MediaFramework.WinRT
         public int Margin;
 
         /// <summary>
-        /// The title.
+        /// The text.
         /// </summary>
-        public string Title;
+        public string Text;
 
         /// <summary>
-        /// The caption.
+        /// The font family.
         /// </summary>
-        public string Caption;
+        public string FontFamily;
 
         /// <summary>
         /// A value indicating whether a watermark is drawn.

@@ -21,8 +21,8 @@ namespace VisioForge.MediaFramework.WinRT
     /// </summary>
     internal struct ImageLogo
     {
-        public bool IsEnabled;
-        public bool IsVisible;
+        public bool Preview;
+        public bool Capture;
 
         public uint X;
         public uint Y;

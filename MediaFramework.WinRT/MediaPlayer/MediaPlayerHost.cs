@@ -36,8 +36,7 @@ namespace VisioForge.MediaFramework.WinRT.MediaPlayer
         private readonly List<CaptureOptions> rffe_VideoEffects;
 
         /// <summary>
-        /// Text overlays are kept in RenderSettings, whose fields carry position and font data
-        /// under other names (see Video_Effects_Add_TextLogo).
+        /// Text overlays are kept in RenderSettings.
         /// </summary>
         private readonly List<RenderSettings> rffe_TextLogos;
 
@@ -223,8 +222,8 @@ namespace VisioForge.MediaFramework.WinRT.MediaPlayer
         {
             this.rffe_VideoEffects.Add(new CaptureOptions()
             {
-                Device = effectType,
-                Scale = value
+                EffectType = effectType,
+                Value = value
             });
         }
 
@@ -251,18 +250,17 @@ namespace VisioForge.MediaFramework.WinRT.MediaPlayer
         /// <param name="fontColor">Font color.</param>
         public void Video_Effects_Add_TextLogo(int x, int y, string text, string fontFamily, int fontSize, Color fontColor)
         {
-            // Field mapping used by AddVideoEffect_TextLogos: Brightness=x, Contrast=y,
-            // Title=text, Caption=font family, Rotation=font size. IsScalingEnabled=false sends
-            // text_logo_additional_ as 0, so the extended font fields are ignored.
+            // AdditionalParameters=false sends text_logo_additional_ as 0, so the extended font
+            // fields are ignored.
             RenderSettings textLogo = new RenderSettings()
             {
-                Brightness = x,
-                Contrast = y,
-                Title = text,
-                Caption = fontFamily,
-                Rotation = fontSize,
+                X = x,
+                Y = y,
+                Text = text,
+                FontFamily = fontFamily,
+                FontSize = fontSize,
                 FontColor = fontColor,
-                IsScalingEnabled = false
+                AdditionalParameters = false
             };
 
             this.rffe_TextLogos.Add(textLogo);
@@ -280,25 +278,23 @@ namespace VisioForge.MediaFramework.WinRT.MediaPlayer
         /// <param name="readingDirection">Direction in which to read the text.</param>
         public void Video_Effects_Add_TextLogo(int x, int y, string text, string fontFamily, int fontSize, Color fontColor, FontWeight fontWeight, FontStyle fontStyle, FontStretch fontStretch, TextAlignment textAlignment, ParagraphAlignment paragraphAlignment, WordWrapping wordWrapping, ReadingDirection readingDirection)
         {
-            // Same mapping as above, plus Effect=weight, Scale=style, ColorTransform=stretch,
-            // Crop=text alignment, Overlay=paragraph alignment, Blend=reading direction.
-            // IsScalingEnabled=true sends text_logo_additional_ as 1.
+            // AdditionalParameters=true sends text_logo_additional_ as 1.
             RenderSettings textLogo = new RenderSettings()
             {
-                Brightness = x,
-                Contrast = y,
-                Title = text,
-                Caption = fontFamily,
-                Rotation = fontSize,
+                X = x,
+                Y = y,
+                Text = text,
+                FontFamily = fontFamily,
+                FontSize = fontSize,
                 FontColor = fontColor,
-                IsScalingEnabled = true,
-                Effect = fontWeight,
-                Scale = fontStyle,
-                ColorTransform = fontStretch,
-                Filter = wordWrapping,
-                Crop = textAlignment,
-                Overlay = paragraphAlignment,
-                Blend = readingDirection
+                AdditionalParameters = true,
+                FontWeight = fontWeight,
+                FontStyle = fontStyle,
+                FontStretch = fontStretch,
+                WordWrapping = wordWrapping,
+                TextAlignment = textAlignment,
+                ParagraphAlignment = paragraphAlignment,
+                ReadingDirection = readingDirection
             };
 
             this.rffe_TextLogos.Add(textLogo);
@@ -538,14 +534,14 @@ namespace VisioForge.MediaFramework.WinRT.MediaPlayer
             int i = 0;
             foreach (var item in this.rffe_TextLogos)
             {
-                overlays.Add("text_logo_text_" + i, item.Title);
-                overlays.Add("text_logo_font_family_" + i, item.Caption);
-                overlays.Add("text_logo_font_size_" + i, item.Rotation);
+                overlays.Add("text_logo_text_" + i, item.Text);
+                overlays.Add("text_logo_font_family_" + i, item.FontFamily);
+                overlays.Add("text_logo_font_size_" + i, item.FontSize);
                 overlays.Add("text_logo_font_color_" + i, this.ToArgbSource(item.FontColor));
-                overlays.Add("text_logo_x_" + i, item.Brightness);
-                overlays.Add("text_logo_y_" + i, item.Contrast);
+                overlays.Add("text_logo_x_" + i, item.X);
+                overlays.Add("text_logo_y_" + i, item.Y);
 
-                if (item.IsScalingEnabled)
+                if (item.AdditionalParameters)
                 {
                     overlays.Add("text_logo_additional_" + i, 1);
                 }
@@ -554,14 +550,14 @@ namespace VisioForge.MediaFramework.WinRT.MediaPlayer
                     overlays.Add("text_logo_additional_" + i, 0);
                 }
 
-                overlays.Add("text_logo_font_weight_" + i, (int)item.Effect);
-                overlays.Add("text_logo_font_stretch_" + i, (int)item.ColorTransform);
-                overlays.Add("text_logo_font_style_" + i, (int)item.Scale);
+                overlays.Add("text_logo_font_weight_" + i, (int)item.FontWeight);
+                overlays.Add("text_logo_font_stretch_" + i, (int)item.FontStretch);
+                overlays.Add("text_logo_font_style_" + i, (int)item.FontStyle);
 
-                overlays.Add("text_logo_pa_" + i, (int)item.Overlay);
-                overlays.Add("text_logo_rd_" + i, (int)item.Blend);
-                overlays.Add("text_logo_ta_" + i, (int)item.Crop);
-                overlays.Add("text_logo_ww_" + i, (int)item.Filter);
+                overlays.Add("text_logo_pa_" + i, (int)item.ParagraphAlignment);
+                overlays.Add("text_logo_rd_" + i, (int)item.ReadingDirection);
+                overlays.Add("text_logo_ta_" + i, (int)item.TextAlignment);
+                overlays.Add("text_logo_ww_" + i, (int)item.WordWrapping);
 
                 i++;
             }
@@ -601,8 +597,8 @@ namespace VisioForge.MediaFramework.WinRT.MediaPlayer
         /// <param name="item">VideoEffect.</param>
         private void AddVideoEffect_VideoEffect(ref PropertySet shaders, CaptureOptions item)
         {
-            shaders.Add("video_effect_type", (int)item.Device);
-            shaders.Add("video_effect_value", item.Scale);
+            shaders.Add("video_effect_type", (int)item.EffectType);
+            shaders.Add("video_effect_value", item.Value);
         }
 
         /// <summary>

@@ -936,40 +936,40 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
             int n = 0;
             foreach (RenderSettings item in this.textLogos)
             {
-                // The preview set includes logos flagged IsPreviewEnabled, and the record set
-                // includes those flagged IsOverlayEnabled.
-                if (preview && !item.IsPreviewEnabled)
+                // The preview set includes logos flagged Preview, and the record set includes
+                // those flagged Capture.
+                if (preview && !item.Preview)
                     continue;
 
-                if (!preview && !item.IsOverlayEnabled)
+                if (!preview && !item.Capture)
                     continue;
 
-                properties.Add("text_logo_text_" + n, item.Title);
-                properties.Add("text_logo_font_family_" + n, item.Caption);
-                properties.Add("text_logo_font_size_" + n, item.Rotation);
+                properties.Add("text_logo_text_" + n, item.Text);
+                properties.Add("text_logo_font_family_" + n, item.FontFamily);
+                properties.Add("text_logo_font_size_" + n, item.FontSize);
 
                 properties.Add("text_logo_font_color_" + n, ARGBToUInt32(item.FontColor));
 
-                properties.Add("text_logo_x_" + n, item.Brightness);
-                properties.Add("text_logo_y_" + n, item.Contrast);
+                properties.Add("text_logo_x_" + n, item.X);
+                properties.Add("text_logo_y_" + n, item.Y);
 
 
                 // 1 means the extended font fields that follow carry values set by the long
                 // overload. 0 marks a logo from the short overload, whose enum fields keep their
                 // defaults.
-                if (item.IsScalingEnabled)
+                if (item.AdditionalParameters)
                     properties.Add("text_logo_additional_" + n, 1);
                 else
                     properties.Add("text_logo_additional_" + n, 0);
 
 
-                properties.Add("text_logo_font_weight_" + n, (int)item.Effect);
-                properties.Add("text_logo_font_stretch_" + n, (int)item.ColorTransform);
-                properties.Add("text_logo_font_style_" + n, (int)item.Scale);
-                properties.Add("text_logo_pa_" + n, (int)item.Overlay);
-                properties.Add("text_logo_rd_" + n, (int)item.Blend);
-                properties.Add("text_logo_ta_" + n, (int)item.Crop);
-                properties.Add("text_logo_ww_" + n, (int)item.Filter);
+                properties.Add("text_logo_font_weight_" + n, (int)item.FontWeight);
+                properties.Add("text_logo_font_stretch_" + n, (int)item.FontStretch);
+                properties.Add("text_logo_font_style_" + n, (int)item.FontStyle);
+                properties.Add("text_logo_pa_" + n, (int)item.ParagraphAlignment);
+                properties.Add("text_logo_rd_" + n, (int)item.ReadingDirection);
+                properties.Add("text_logo_ta_" + n, (int)item.TextAlignment);
+                properties.Add("text_logo_ww_" + n, (int)item.WordWrapping);
                 
                 n++;
             }
@@ -986,11 +986,11 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
             int n = 0;
             foreach (ImageLogo item in this.imageLogos)
             {
-                // For preview, the IsEnabled flag selects the logo. For record, IsVisible does.
-                if (preview && !item.IsEnabled)
+                // For preview, the Preview flag selects the logo. For record, Capture does.
+                if (preview && !item.Preview)
                     continue;
 
-                if (!preview && !item.IsVisible)
+                if (!preview && !item.Capture)
                     continue;
 
                 properties.Add("image_logo_x_" + n, item.X);
@@ -1008,16 +1008,16 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
 
         private void Video_Effects_Add_AddToProperties(bool preview, ref Windows.Foundation.Collections.PropertySet properties, CaptureOptions item)
         {
-            // For preview, IsMuted selects the effect. For record, IsStretched does. These hold
-            // the preview and capture flags set in Video_Effects_Add_Simple.
-            if (preview && !item.IsMuted)
+            // For preview, Preview selects the effect. For record, Capture does. Both flags are
+            // set in Video_Effects_Add_Simple.
+            if (preview && !item.Preview)
                 return;
 
-            if (!preview && !item.IsStretched)
+            if (!preview && !item.Capture)
                 return;
 
-            properties.Add("video_effect_type", (int)item.Device);
-            properties.Add("video_effect_value", item.Scale);
+            properties.Add("video_effect_type", (int)item.EffectType);
+            properties.Add("video_effect_value", item.Value);
         }
 
         /// <summary>
@@ -1131,8 +1131,8 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
 
             ImageLogo item = new ImageLogo()
             {
-                IsEnabled = preview,
-                IsVisible = capture,
+                Preview = preview,
+                Capture = capture,
                 Buffer = logoData.Buffer,
                 Width = logoData.Width,
                 Height = logoData.Height,
@@ -1150,7 +1150,7 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
 
         public void Video_Effects_Add_Simple(bool preview, bool capture, VideoEffect effectType, double value)
         {
-            CaptureOptions item = new CaptureOptions() { IsMuted = preview, IsStretched = capture, Device = effectType, Scale = value };
+            CaptureOptions item = new CaptureOptions() { Preview = preview, Capture = capture, EffectType = effectType, Value = value };
 
             this.videoEffects.Add(item);
         }
@@ -1163,23 +1163,22 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
         {
             RenderSettings item = new RenderSettings()
             {
-                IsPreviewEnabled = preview,
-                IsOverlayEnabled = capture,
-                Brightness = x,
-                Contrast = y,
-                Title = text,
-                Caption = fontFamily,
-                Rotation = fontSize,
+                Preview = preview,
+                Capture = capture,
+                X = x,
+                Y = y,
+                Text = text,
+                FontFamily = fontFamily,
+                FontSize = fontSize,
                 FontColor = fontColor,
-                IsScalingEnabled = false
+                AdditionalParameters = false
             };
 
             this.textLogos.Add(item);
         }
 
         /// <summary>
-        /// Sets IsScalingEnabled to true so the font fields are read as set. Filter receives
-        /// wordWrapping.
+        /// Sets AdditionalParameters to true so the font fields are read as set.
         /// </summary>
         public void Video_Effects_Add_TextLogo(bool preview, bool capture, int x, int y, string text, string fontFamily, int fontSize, Windows.UI.Color fontColor,
             FontWeight fontWeight, FontStyle fontStyle,
@@ -1189,22 +1188,22 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
         {
             RenderSettings item = new RenderSettings()
             {
-                IsPreviewEnabled = preview,
-                IsOverlayEnabled = capture,
-                Brightness = x,
-                Contrast = y,
-                Title = text,
-                Caption = fontFamily,
-                Rotation = fontSize,
+                Preview = preview,
+                Capture = capture,
+                X = x,
+                Y = y,
+                Text = text,
+                FontFamily = fontFamily,
+                FontSize = fontSize,
                 FontColor = fontColor,
-                IsScalingEnabled = true,
-                Effect = fontWeight,
-                Scale = fontStyle,
-                ColorTransform = fontStretch,
-                Filter = wordWrapping,
-                Crop = textAlignment,
-                Overlay = paragraphAlignment,
-                Blend = readingDirection
+                AdditionalParameters = true,
+                FontWeight = fontWeight,
+                FontStyle = fontStyle,
+                FontStretch = fontStretch,
+                WordWrapping = wordWrapping,
+                TextAlignment = textAlignment,
+                ParagraphAlignment = paragraphAlignment,
+                ReadingDirection = readingDirection
             };
 
             this.textLogos.Add(item);

@@ -537,17 +537,17 @@ namespace VisioForge.MediaFramework.WinRT.VideoEdit
 
             foreach (RenderSettings value in _textLogo)
             {
-                videoEffects.Add($"text_logo_text_{i}", value.Title);
-                videoEffects.Add($"text_logo_font_family_{i}", value.Caption);
-                videoEffects.Add($"text_logo_font_size_{i}", value.Rotation);
+                videoEffects.Add($"text_logo_text_{i}", value.Text);
+                videoEffects.Add($"text_logo_font_family_{i}", value.FontFamily);
+                videoEffects.Add($"text_logo_font_size_{i}", value.FontSize);
                 videoEffects.Add($"text_logo_font_color_{i}", Color2UInt(value.FontColor));
-                videoEffects.Add($"text_logo_x_{i}", value.Brightness);
-                videoEffects.Add($"text_logo_y_{i}", value.Contrast);
+                videoEffects.Add($"text_logo_x_{i}", value.X);
+                videoEffects.Add($"text_logo_y_{i}", value.Y);
 
                 // A value of 1 marks an overlay made by the advanced overload, whose font weight,
                 // style, alignment and direction fields are set. A value of 0 marks the simple
                 // overload, where those fields keep their defaults.
-                if (value.IsScalingEnabled)
+                if (value.AdditionalParameters)
                 {
                     videoEffects.Add($"text_logo_additional_{i}", 1);
                 }
@@ -556,13 +556,13 @@ namespace VisioForge.MediaFramework.WinRT.VideoEdit
                     videoEffects.Add($"text_logo_additional_{i}", 0);
                 }
 
-                videoEffects.Add($"text_logo_font_weight_{i}", (int)(value.Effect));
-                videoEffects.Add($"text_logo_font_stretch_{i}", (int)(value.ColorTransform));
-                videoEffects.Add($"text_logo_font_style_{i}", (int)(value.Scale));
-                videoEffects.Add($"text_logo_pa_{i}", (int)(value.Overlay));
-                videoEffects.Add($"text_logo_rd_{i}", (int)(value.Blend));
-                videoEffects.Add($"text_logo_ta_{i}", (int)(value.Crop));
-                videoEffects.Add($"text_logo_ww_{i}", (int)(value.Filter));
+                videoEffects.Add($"text_logo_font_weight_{i}", (int)(value.FontWeight));
+                videoEffects.Add($"text_logo_font_stretch_{i}", (int)(value.FontStretch));
+                videoEffects.Add($"text_logo_font_style_{i}", (int)(value.FontStyle));
+                videoEffects.Add($"text_logo_pa_{i}", (int)(value.ParagraphAlignment));
+                videoEffects.Add($"text_logo_rd_{i}", (int)(value.ReadingDirection));
+                videoEffects.Add($"text_logo_ta_{i}", (int)(value.TextAlignment));
+                videoEffects.Add($"text_logo_ww_{i}", (int)(value.WordWrapping));
 
                 i++;
             }
@@ -601,8 +601,8 @@ namespace VisioForge.MediaFramework.WinRT.VideoEdit
         /// </summary>
         private void Video_Effects_Add_Shader(ref PropertySet videoEffects, CaptureOptions shader)
         {
-            videoEffects.Add("video_effect_type", (int)(shader.Device));
-            videoEffects.Add("video_effect_value", shader.Scale);           
+            videoEffects.Add("video_effect_type", (int)(shader.EffectType));
+            videoEffects.Add("video_effect_value", shader.Value);           
         }
 
         private void Video_Effects_Add_Processing()
@@ -657,7 +657,7 @@ namespace VisioForge.MediaFramework.WinRT.VideoEdit
 
         public void Video_Effects_Add_Simple(VideoEffect effectType, double value)
         {
-            CaptureOptions effect = new CaptureOptions() { Device = effectType, Scale = value };
+            CaptureOptions effect = new CaptureOptions() { EffectType = effectType, Value = value };
             _shaders.Add(effect);
         }
 
@@ -687,17 +687,17 @@ namespace VisioForge.MediaFramework.WinRT.VideoEdit
         // simple
         public void Video_Effects_Add_TextLogo(int x, int y, string text, string fontFamily, int fontSize, Color fontColor)
         {
-            // Position, text, font and colour are stored in RenderSettings fields named for other
-            // purposes. The text logo writer reads them back from those same fields.
+            // Position, text, font and colour are stored in RenderSettings. The text logo writer
+            // reads them back from those same fields.
             RenderSettings value = new RenderSettings()
             {
-                Brightness = x,
-                Contrast = y,
-                Title = text,
-                Caption = fontFamily,
-                Rotation = fontSize,
+                X = x,
+                Y = y,
+                Text = text,
+                FontFamily = fontFamily,
+                FontSize = fontSize,
                 FontColor = fontColor,
-                IsScalingEnabled = false
+                AdditionalParameters = false
             };
 
             _textLogo.Add(value);
@@ -710,22 +710,22 @@ namespace VisioForge.MediaFramework.WinRT.VideoEdit
         {
             RenderSettings value = new RenderSettings()
             {
-                Brightness = x,
-                Contrast = y,
-                Title = text,
-                Caption = fontFamily,
-                Rotation = fontSize,
+                X = x,
+                Y = y,
+                Text = text,
+                FontFamily = fontFamily,
+                FontSize = fontSize,
                 FontColor = fontColor,
-                IsScalingEnabled = true,
+                AdditionalParameters = true,
 
-                Effect = fontWeight,
-                Scale = fontStyle,
-                ColorTransform = fontStretch,
-                Filter = wordWrapping,
-                Crop = textAlignment,
-                Overlay = paragraphAlignment,
+                FontWeight = fontWeight,
+                FontStyle = fontStyle,
+                FontStretch = fontStretch,
+                WordWrapping = wordWrapping,
+                TextAlignment = textAlignment,
+                ParagraphAlignment = paragraphAlignment,
 
-                Blend = readingDirection
+                ReadingDirection = readingDirection
             };
 
             _textLogo.Add(value);
