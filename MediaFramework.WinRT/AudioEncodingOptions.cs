@@ -6,12 +6,12 @@ namespace VisioForge.MediaFramework.WinRT
     /// </summary>
     internal class AudioEncodingOptions
     {
-        private Types.VideoQuality audioProperties;
+        private Types.VideoQuality quality;
 
-        public Types.VideoQuality AudioProperties
+        public Types.VideoQuality Quality
         {
-            get { return audioProperties; }
-            set { audioProperties = value; }
+            get { return quality; }
+            set { quality = value; }
         }
 
         private uint bitrate;
@@ -50,16 +50,16 @@ namespace VisioForge.MediaFramework.WinRT
         /// Passing by ref lets the caller's variable be replaced, but the audio fields are set on
         /// the shared profile object.
         /// </summary>
-        public void ApplyTo(ref Windows.Media.MediaProperties.MediaEncodingProfile x)
+        public void ApplyTo(ref Windows.Media.MediaProperties.MediaEncodingProfile profile)
         {
             // A video-only profile has no audio part, so the settings are skipped rather than
-            // applied. AudioProperties is never copied.
-            if (x.Audio != null)
+            // applied. Quality is never copied.
+            if (profile.Audio != null)
             {
-                x.Audio.Bitrate = Bitrate;
-                x.Audio.BitsPerSample = BitsPerSample;
-                x.Audio.ChannelCount = ChannelCount;
-                x.Audio.SampleRate = SampleRate;
+                profile.Audio.Bitrate = Bitrate;
+                profile.Audio.BitsPerSample = BitsPerSample;
+                profile.Audio.ChannelCount = ChannelCount;
+                profile.Audio.SampleRate = SampleRate;
             }
         }
     }

@@ -15,8 +15,8 @@ namespace VisioForge.MediaFramework.WinRT
         /// <summary>
         /// The create profile.
         /// </summary>
-        /// <param name="videoOutputFormat">
-        /// The video output format.
+        /// <param name="outputFormat">
+        /// The output format.
         /// </param>
         /// <param name="videoEncoder">
         /// The video encoding settings.
@@ -30,13 +30,13 @@ namespace VisioForge.MediaFramework.WinRT
         /// <returns>
         /// The <see cref="MediaEncodingProfile"/>.
         /// </returns>
-        public static MediaEncodingProfile CreateProfile(OutputFormat videoOutputFormat, EncodingSettings videoEncoder, AudioEncodingOptions audioEncoder, EventHandler<ErrorsEventArgs> exceptionHandler)
+        public static MediaEncodingProfile CreateProfile(OutputFormat outputFormat, EncodingSettings videoEncoder, AudioEncodingOptions audioEncoder, EventHandler<ErrorsEventArgs> exceptionHandler)
         {
             MediaEncodingProfile profile;
             try
             {
                 // Create the media encoding profile
-                switch (videoOutputFormat)
+                switch (outputFormat)
                 {
                     case OutputFormat.WMV:
                         // The quality value is cast straight to VideoEncodingQuality, so its
@@ -51,20 +51,19 @@ namespace VisioForge.MediaFramework.WinRT
                     // Audio-only formats ignore the video settings here; the later video step
                     // leaves them alone because their profile has no video part.
                     case OutputFormat.WMA:
-                        profile = MediaEncodingProfile.CreateWma((AudioEncodingQuality)audioEncoder.AudioProperties);
+                        profile = MediaEncodingProfile.CreateWma((AudioEncodingQuality)audioEncoder.Quality);
                         break;
 
                     case OutputFormat.M4A_AAC:
-                        profile = MediaEncodingProfile.CreateM4a((AudioEncodingQuality)audioEncoder.AudioProperties);
+                        profile = MediaEncodingProfile.CreateM4a((AudioEncodingQuality)audioEncoder.Quality);
                         break;
 
                     case OutputFormat.MP3:
-                        profile = MediaEncodingProfile.CreateMp3((AudioEncodingQuality)audioEncoder.AudioProperties);
+                        profile = MediaEncodingProfile.CreateMp3((AudioEncodingQuality)audioEncoder.Quality);
                         break;
 
                     default:
-                        // The parameter name given here does not match the method's own parameter,
-                        // and this exception is caught below and reported like any other failure.
+                        // This exception is caught below and reported like any other failure.
                         throw new ArgumentOutOfRangeException("outputFormat");
                 }
 

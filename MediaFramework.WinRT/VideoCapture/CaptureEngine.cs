@@ -671,7 +671,7 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
 
             AudioEncodingOptions audioSettings = new AudioEncodingOptions()
             {
-                AudioProperties = this.Audio_Encoding_Quality,
+                Quality = this.Audio_Encoding_Quality,
                 Bitrate = this.Audio_Encoding_Bitrate,
                 BitsPerSample = this.Audio_Encoding_BPS,
                 ChannelCount = this.Audio_Encoding_Channels,

@@ -339,7 +339,7 @@ namespace VisioForge.MediaFramework.WinRT.VideoEdit
 
                 var audioSettings = new AudioEncodingOptions()
                 {
-                    AudioProperties = Audio_Encoding_Quality,
+                    Quality = Audio_Encoding_Quality,
                     Bitrate = Audio_Encoding_Bitrate,
                     BitsPerSample = Audio_Encoding_BPS,
                     ChannelCount = Audio_Encoding_Channels,

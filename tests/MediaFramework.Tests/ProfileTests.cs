@@ -52,7 +52,7 @@ namespace MediaFramework.Tests
         {
             var profile = EncodingProfileFactory.CreateProfile(format,
                 new EncodingSettings { Quality = VideoResolution.HD1080p, Width = 320, Height = 240, Bitrate = 500000, FrameRateNumerator = 15, FrameRateDenominator = 1, PixelAspectNumerator = 4, PixelAspectDenominator = 3 },
-                new AudioEncodingOptions { AudioProperties = VideoQuality.Low, SampleRate = 32000, ChannelCount = 2, BitsPerSample = 24, Bitrate = 160000 },
+                new AudioEncodingOptions { Quality = VideoQuality.Low, SampleRate = 32000, ChannelCount = 2, BitsPerSample = 24, Bitrate = 160000 },
                 null);
 
             Check(profile, container, video);
