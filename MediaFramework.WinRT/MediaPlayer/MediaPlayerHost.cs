@@ -33,16 +33,16 @@ namespace VisioForge.MediaFramework.WinRT.MediaPlayer
         /// One entry per simple effect. Each gets its own shader effect instance in
         /// Video_Effects_Update, so the order of adds is the order of the chain.
         /// </summary>
-        private readonly List<CaptureOptions> rffe_VideoEffects;
+        private readonly List<CaptureOptions> videoEffects;
 
         /// <summary>
         /// Text overlays are kept in RenderSettings.
         /// </summary>
-        private readonly List<RenderSettings> rffe_TextLogos;
+        private readonly List<RenderSettings> textLogos;
 
-        private readonly List<ImageLogo> rffe_ImageLogos;
+        private readonly List<ImageLogo> imageLogos;
 
-        private StorageFile stream;
+        private StorageFile sourceFile;
 
         #endregion Private Fields
 
@@ -55,12 +55,12 @@ namespace VisioForge.MediaFramework.WinRT.MediaPlayer
         {
             get
             {
-                return this.stream;
+                return this.sourceFile;
             }
 
             set
             {
-                this.stream = value;
+                this.sourceFile = value;
             }
         }
 
@@ -70,9 +70,9 @@ namespace VisioForge.MediaFramework.WinRT.MediaPlayer
 
         public MediaPlayerHost()
         {
-            this.rffe_ImageLogos = new List<ImageLogo>();
-            this.rffe_TextLogos = new List<RenderSettings>();
-            this.rffe_VideoEffects = new List<CaptureOptions>();
+            this.imageLogos = new List<ImageLogo>();
+            this.textLogos = new List<RenderSettings>();
+            this.videoEffects = new List<CaptureOptions>();
         }
 
         #endregion Public Constructors
@@ -138,19 +138,19 @@ namespace VisioForge.MediaFramework.WinRT.MediaPlayer
         /// </summary>
         public void Video_Effects_Clear()
         {
-            if (this.rffe_ImageLogos != null)
+            if (this.imageLogos != null)
             {
-                this.rffe_ImageLogos.Clear();
+                this.imageLogos.Clear();
             }
 
-            if (this.rffe_TextLogos != null)
+            if (this.textLogos != null)
             {
-                this.rffe_TextLogos.Clear();
+                this.textLogos.Clear();
             }
 
-            if (this.rffe_VideoEffects != null)
+            if (this.videoEffects != null)
             {
-                this.rffe_VideoEffects.Clear();
+                this.videoEffects.Clear();
             }
 
             if (this.me != null)
@@ -199,7 +199,7 @@ namespace VisioForge.MediaFramework.WinRT.MediaPlayer
                 me.AddVideoEffect("VisioForge_VideoEffects.VideoEffects", true, overlays);
             }
 
-            foreach (var item in this.rffe_VideoEffects)
+            foreach (var item in this.videoEffects)
             {
                 // Each simple effect gets a fresh set, because the keys carry no index and would
                 // clash in a shared set.
@@ -220,7 +220,7 @@ namespace VisioForge.MediaFramework.WinRT.MediaPlayer
         /// <param name="value">Value.</param>
         public void Video_Effects_Add_Simple(VideoEffect effectType, double value)
         {
-            this.rffe_VideoEffects.Add(new CaptureOptions()
+            this.videoEffects.Add(new CaptureOptions()
             {
                 EffectType = effectType,
                 Value = value
@@ -263,7 +263,7 @@ namespace VisioForge.MediaFramework.WinRT.MediaPlayer
                 AdditionalParameters = false
             };
 
-            this.rffe_TextLogos.Add(textLogo);
+            this.textLogos.Add(textLogo);
         }
 
         /// <summary>
@@ -297,7 +297,7 @@ namespace VisioForge.MediaFramework.WinRT.MediaPlayer
                 ReadingDirection = readingDirection
             };
 
-            this.rffe_TextLogos.Add(textLogo);
+            this.textLogos.Add(textLogo);
         }
 
         #endregion Public Methods and Operators
@@ -525,14 +525,14 @@ namespace VisioForge.MediaFramework.WinRT.MediaPlayer
         private void AddVideoEffect_TextLogos(ref PropertySet overlays)
         {
             // With no logos, no text keys are written at all, including the count.
-            if (this.rffe_TextLogos.Count == 0)
+            if (this.textLogos.Count == 0)
                 return;
 
             // The count tells the effect how many indexed key groups (_0 to _count-1) to read.
-            overlays.Add("text_logos_count", this.rffe_TextLogos.Count);
+            overlays.Add("text_logos_count", this.textLogos.Count);
 
             int i = 0;
-            foreach (var item in this.rffe_TextLogos)
+            foreach (var item in this.textLogos)
             {
                 overlays.Add("text_logo_text_" + i, item.Text);
                 overlays.Add("text_logo_font_family_" + i, item.FontFamily);
@@ -569,16 +569,16 @@ namespace VisioForge.MediaFramework.WinRT.MediaPlayer
         /// <param name="overlays">Output.</param>
         private void AddVideoEffect_ImageLogos(ref PropertySet overlays)
         {
-            if (this.rffe_ImageLogos.Count == 0)
+            if (this.imageLogos.Count == 0)
                 return;
 
             // Same pattern as text logos: a count, then groups _0 to _count-1 that hold the raw
             // decoded pixel buffer and its size.
-            overlays.Add("image_logos_count", this.rffe_ImageLogos.Count);
+            overlays.Add("image_logos_count", this.imageLogos.Count);
 
             int i = 0;
 
-            foreach (var item in this.rffe_ImageLogos)
+            foreach (var item in this.imageLogos)
             {
                 overlays.Add("image_logo_x_" + i, item.X);
                 overlays.Add("image_logo_y_" + i, item.Y);
@@ -623,7 +623,7 @@ namespace VisioForge.MediaFramework.WinRT.MediaPlayer
             logo.Width = res.Width;
             logo.Height = res.Height;
 
-            this.rffe_ImageLogos.Add(logo);
+            this.imageLogos.Add(logo);
         }
 
 

@@ -431,13 +431,13 @@ namespace VisioForge.MediaFramework.WinRT.MediaPlayer
             // same two keys. They are added in list order.
             foreach (var effect in FVideoEffects)
             {
-                var propertySet2 = new PropertySet();
+                var effectPropertySet = new PropertySet();
 
-                AddVideoEffect(ref propertySet2, effect);
+                AddVideoEffect(ref effectPropertySet, effect);
 
-                if (propertySet2.Count > 0)
+                if (effectPropertySet.Count > 0)
                 {
-                    mediaElement.AddVideoEffect("VisioForge_Shaders.Shaders", true, propertySet2);
+                    mediaElement.AddVideoEffect("VisioForge_Shaders.Shaders", true, effectPropertySet);
                 }
             }
         }

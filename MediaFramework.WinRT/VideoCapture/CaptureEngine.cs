@@ -97,7 +97,7 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
         /// is used to find its device Id, so both must be filled together, in the same order.
         /// </summary>
         private List<string> videoCaptureDevices;
-        private List<string> audioCaptureDevices2;
+        private List<string> audioCaptureDeviceNames;
         private List<string> audioRenderDevices;
 
         // videoCaptureDevices
@@ -114,7 +114,7 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
         {
             get
             {
-                return audioCaptureDevices2;
+                return audioCaptureDeviceNames;
             }
         }
 
@@ -134,7 +134,7 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
         public CaptureEngine()
         {
             this.videoCaptureDevices = new List<string>();
-            this.audioCaptureDevices2 = new List<string>();
+            this.audioCaptureDeviceNames = new List<string>();
             this.audioRenderDevices = new List<string>();
             this.textLogos = new List<RenderSettings>();
             this.videoEffects = new List<CaptureOptions>();
@@ -466,7 +466,7 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
                 {
                     for (int i = 0; i < renderDevices.Count; i++)
                     {
-                        var captureDevice = renderDevices.ElementAt((int)i);
+                        var captureDevice = renderDevices.ElementAt(i);
 
                         audioRenderDevices.Add(captureDevice.Name);
                     }
@@ -485,7 +485,7 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
             try
             {
                 audioCaptureDevices = null;
-                audioCaptureDevices2.Clear();
+                audioCaptureDeviceNames.Clear();
 
                 audioCaptureDevices = await DeviceInformation.FindAllAsync(DeviceClass.AudioCapture);
                 if (audioCaptureDevices == null || audioCaptureDevices.Count == 0)
@@ -494,9 +494,9 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
                 {
                     for (int i = 0; i < audioCaptureDevices.Count; i++)
                     {
-                        var captureDevice = audioCaptureDevices.ElementAt((int)i);
+                        var captureDevice = audioCaptureDevices.ElementAt(i);
 
-                        audioCaptureDevices2.Add(captureDevice.Name);
+                        audioCaptureDeviceNames.Add(captureDevice.Name);
                     }
                 }
             }
@@ -594,7 +594,7 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
                 // picks its own audio input.
                 if (this.Audio_Record)
                 {
-                    var audioCaptureDevice = audioCaptureDevices.ElementAt(audioCaptureDevices2.IndexOf(this.Audio_CaptureDevice));
+                    var audioCaptureDevice = audioCaptureDevices.ElementAt(audioCaptureDeviceNames.IndexOf(this.Audio_CaptureDevice));
                     settings.AudioDeviceId = audioCaptureDevice.Id;
                 }
 
@@ -845,7 +845,7 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
 
                 var settings = new MediaCaptureInitializationSettings();
 
-                var captureDevice = audioCaptureDevices.ElementAt(audioCaptureDevices2.IndexOf(this.Audio_CaptureDevice));
+                var captureDevice = audioCaptureDevices.ElementAt(audioCaptureDeviceNames.IndexOf(this.Audio_CaptureDevice));
                 settings.AudioDeviceId = captureDevice.Id;
                 settings.StreamingCaptureMode = StreamingCaptureMode.Audio;
 
@@ -1006,7 +1006,7 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
             properties.Add("image_logos_count", n);
         }
 
-        private void Video_Effects_Add_AddToProperties(bool preview, ref Windows.Foundation.Collections.PropertySet properties, CaptureOptions item)
+        private void Video_Effects_Simple_AddToProperties(bool preview, ref Windows.Foundation.Collections.PropertySet properties, CaptureOptions item)
         {
             // For preview, Preview selects the effect. For record, Capture does. Both flags are
             // set in Video_Effects_Add_Simple.
@@ -1107,8 +1107,8 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
                 Windows.Foundation.Collections.PropertySet properties_preview = new Windows.Foundation.Collections.PropertySet();
                 Windows.Foundation.Collections.PropertySet properties_capture = new Windows.Foundation.Collections.PropertySet();
 
-                Video_Effects_Add_AddToProperties(true, ref properties_preview, item);
-                Video_Effects_Add_AddToProperties(false, ref properties_capture, item);
+                Video_Effects_Simple_AddToProperties(true, ref properties_preview, item);
+                Video_Effects_Simple_AddToProperties(false, ref properties_capture, item);
 
                 if (properties_preview.Count > 0)
                     await mediaCapture.AddEffectAsync(MediaStreamType.VideoPreview, "VisioForge_Shaders.Shaders", properties_preview);

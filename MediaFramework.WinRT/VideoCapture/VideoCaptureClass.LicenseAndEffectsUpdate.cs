@@ -228,17 +228,17 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
 	        }
 
             // add text logos
-            var transformTextProperties_Output = new PropertySet();
+            var transformTextProperties_Preview = new PropertySet();
             var transformTextProperties_Capture = new PropertySet();
 
-            AddTextLogos(false, ref transformTextProperties_Output);
+            AddTextLogos(false, ref transformTextProperties_Preview);
             AddTextLogos(true, ref transformTextProperties_Capture);
 
             // The count is non-zero whenever any text logo exists, because the total count is
             // added first. The effect is therefore registered even if no logo matched this stream.
-            if (transformTextProperties_Output.Count > 0)
+            if (transformTextProperties_Preview.Count > 0)
             {
-                await mediaCapture.AddEffectAsync(MediaStreamType.VideoPreview, "VisioForge_VideoEffects.VideoEffects", transformTextProperties_Output);
+                await mediaCapture.AddEffectAsync(MediaStreamType.VideoPreview, "VisioForge_VideoEffects.VideoEffects", transformTextProperties_Preview);
             }
 
             if (transformTextProperties_Capture.Count > 0)
@@ -247,15 +247,15 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
             }
 
             // add image logos
-            var imageLogoProperties_Output = new PropertySet();
+            var imageLogoProperties_Preview = new PropertySet();
             var imageLogoProperties_Capture = new PropertySet();
 
-            AddImageLogos(false, ref imageLogoProperties_Output);
+            AddImageLogos(false, ref imageLogoProperties_Preview);
             AddImageLogos(true, ref imageLogoProperties_Capture);
 
-            if (imageLogoProperties_Output.Count > 0)
+            if (imageLogoProperties_Preview.Count > 0)
             {
-                await mediaCapture.AddEffectAsync(MediaStreamType.VideoPreview, "VisioForge_VideoEffects.VideoEffects", imageLogoProperties_Output);
+                await mediaCapture.AddEffectAsync(MediaStreamType.VideoPreview, "VisioForge_VideoEffects.VideoEffects", imageLogoProperties_Preview);
             }
 
             if (imageLogoProperties_Capture.Count > 0)
@@ -269,16 +269,16 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
             // shared a set.
             foreach (VFVideoEffect item in FVideoEffects)
             {
-                var transformProperties_Output = new PropertySet();
+                var transformProperties_Preview = new PropertySet();
                 var transformProperties_Capture = new PropertySet();
 
-                AddVideoEffect(false, ref transformProperties_Output, item);
+                AddVideoEffect(false, ref transformProperties_Preview, item);
                 AddVideoEffect(true, ref transformProperties_Capture, item);
 
                 // add video effects
-                if (transformProperties_Output.Count > 0)
+                if (transformProperties_Preview.Count > 0)
                 {
-                    await mediaCapture.AddEffectAsync(MediaStreamType.VideoPreview, "VisioForge_Shaders.Shaders", transformProperties_Output);
+                    await mediaCapture.AddEffectAsync(MediaStreamType.VideoPreview, "VisioForge_Shaders.Shaders", transformProperties_Preview);
                 }
 
                 if (transformProperties_Capture.Count > 0)

@@ -33,7 +33,7 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
 
         private DeviceInformationCollection audioRendererDevicesInfo;
         private EventRegistrationTokenTable<EventHandler<ErrorsEventArgs>> errorTokenTable;
-        private readonly List<string> FVideo_Capture_Devices;
+        private readonly List<string> FVideoCaptureDevices;
         private readonly List<string> FAudioCaptureDevices;
         private readonly List<string> FAudioOutputDevices;
         private readonly List<VFVideoEffect> FVideoEffects;
@@ -540,7 +540,7 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
         {
             get
             {
-                return this.FVideo_Capture_Devices;
+                return this.FVideoCaptureDevices;
             }
         }
 
@@ -562,7 +562,7 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
 
         public VFVideoCapture()
         {
-            this.FVideo_Capture_Devices = new List<string>();
+            this.FVideoCaptureDevices = new List<string>();
             this.FAudioCaptureDevices = new List<string>();
             this.FAudioOutputDevices = new List<string>();
             this.FTextLogos = new List<VFTextLogo>();
@@ -658,7 +658,7 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
                 // list and the info collection stay index-aligned. On failure the error is
                 // reported and the lists stay empty.
                 this.videoCaptureDevicesInfo = null;
-                this.FVideo_Capture_Devices.Clear();
+                this.FVideoCaptureDevices.Clear();
 
                 // Enumerate devices 
                 this.videoCaptureDevicesInfo = await DeviceInformation.FindAllAsync(DeviceClass.VideoCapture);
@@ -675,7 +675,7 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
                     for (int i = 0; i < this.videoCaptureDevicesInfo.Count; i++)
                     {
                         DeviceInformation dev = this.videoCaptureDevicesInfo.ElementAt(i);
-                        FVideo_Capture_Devices.Add(dev.Name);
+                        FVideoCaptureDevices.Add(dev.Name);
                     }
                 }
             }
@@ -772,7 +772,7 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
                     // Video_CaptureDevices exactly.
                     DeviceInformation videoCaptureInfo =
                         this.videoCaptureDevicesInfo.ElementAt(
-                            this.FVideo_Capture_Devices.IndexOf(this.Video_CaptureDevice));
+                            this.FVideoCaptureDevices.IndexOf(this.Video_CaptureDevice));
 
                     captureInitSettings.VideoDeviceId = videoCaptureInfo.Id;
                 }
@@ -1093,7 +1093,7 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
                 capture = new MediaCapture();
                 MediaCaptureInitializationSettings captureInitSettings = new MediaCaptureInitializationSettings();
 
-                DeviceInformation videoCaptureInfo = this.videoCaptureDevicesInfo.ElementAt(FVideo_Capture_Devices.IndexOf(Video_CaptureDevice));
+                DeviceInformation videoCaptureInfo = this.videoCaptureDevicesInfo.ElementAt(FVideoCaptureDevices.IndexOf(Video_CaptureDevice));
 
                 captureInitSettings.VideoDeviceId = videoCaptureInfo.Id;
                 captureInitSettings.StreamingCaptureMode = StreamingCaptureMode.Video;

@@ -263,7 +263,7 @@ namespace VisioForge.MediaFramework.WinRT.VideoEdit
 
         private readonly MediaTranscoder _transcoder;
 
-        private CancellationTokenSource _cancellationToken;
+        private CancellationTokenSource _cancellationTokenSource;
 
         // Effects
 
@@ -282,7 +282,7 @@ namespace VisioForge.MediaFramework.WinRT.VideoEdit
             _transcoder = new MediaTranscoder();
             // A fresh token source is needed because Cancel replaces it. A cancelled source would
             // stop every later run at once.
-            _cancellationToken = new CancellationTokenSource();
+            _cancellationTokenSource = new CancellationTokenSource();
 
             _shaders = new List<CaptureOptions>();
             _textLogo = new List<RenderSettings>();
@@ -306,11 +306,11 @@ namespace VisioForge.MediaFramework.WinRT.VideoEdit
             this.Audio_Encoding_BPS = 16;
         }
 
-        private void RaiseErrorEvent(DebugLevel errorCode, string message)
+        private void RaiseErrorEvent(DebugLevel level, string message)
         {
             if (OnError != null)
             {
-                OnError(this, new ErrorsEventArgs(errorCode, message));
+                OnError(this, new ErrorsEventArgs(level, message));
             }
         }
 
@@ -322,7 +322,7 @@ namespace VisioForge.MediaFramework.WinRT.VideoEdit
         {
             // The token is taken before the transcode is prepared, so a Cancel made meanwhile,
             // which replaces the token source, still cancels this run.
-            var cancellationToken = _cancellationToken.Token;
+            var cancellationToken = _cancellationTokenSource.Token;
             try
             {
                 var videoSettings = new EncodingSettings()
@@ -434,9 +434,9 @@ namespace VisioForge.MediaFramework.WinRT.VideoEdit
                 // The source is cancelled before it is disposed so the running TranscodeAsync
                 // observes the cancellation. It is then replaced so the next Start is not
                 // cancelled immediately.
-                _cancellationToken.Cancel();
-                _cancellationToken.Dispose();
-                _cancellationToken = new CancellationTokenSource();
+                _cancellationTokenSource.Cancel();
+                _cancellationTokenSource.Dispose();
+                _cancellationTokenSource = new CancellationTokenSource();
 
                 if (Output_File != null)
                 {
@@ -612,11 +612,9 @@ namespace VisioForge.MediaFramework.WinRT.VideoEdit
                 return;
             }
 
-            MediaTranscoder transcoder = _transcoder;
-
             // Clearing first keeps repeated Start calls from stacking the effects registered by
             // earlier runs.
-            transcoder.ClearEffects();
+            _transcoder.ClearEffects();
 
             var trial_missing_min = KeyAlgo4(_license);
 
@@ -631,7 +629,7 @@ namespace VisioForge.MediaFramework.WinRT.VideoEdit
             this.Video_Effects_Add_TextLogo(ref TextLogoEffect);
             if (TextLogoEffect.Count > 0)
             {
-                transcoder.AddVideoEffect("VisioForge_VideoEffects.VideoEffects", true, TextLogoEffect);
+                _transcoder.AddVideoEffect("VisioForge_VideoEffects.VideoEffects", true, TextLogoEffect);
             }
 
             PropertySet ImageLogoEffect = new PropertySet();
@@ -639,7 +637,7 @@ namespace VisioForge.MediaFramework.WinRT.VideoEdit
 
             if (ImageLogoEffect.Count > 0)
             {
-                transcoder.AddVideoEffect("VisioForge_VideoEffects.VideoEffects", true, ImageLogoEffect);
+                _transcoder.AddVideoEffect("VisioForge_VideoEffects.VideoEffects", true, ImageLogoEffect);
             }
 
             // Each simple effect becomes a separate transcoder effect, registered in the order it
@@ -650,7 +648,7 @@ namespace VisioForge.MediaFramework.WinRT.VideoEdit
                 Video_Effects_Add_Shader(ref ShaderEffect, shader);
                 if (ShaderEffect.Count > 0)
                 {
-                    transcoder.AddVideoEffect("VisioForge_Shaders.Shaders", true, ShaderEffect);
+                    _transcoder.AddVideoEffect("VisioForge_Shaders.Shaders", true, ShaderEffect);
                 }
             }
         }

@@ -162,8 +162,7 @@ namespace VisioForge.MediaFramework.WinRT.VideoEdit
                 if (result.CanTranscode)
                 {
                     Progress<double> progress = new Progress<double>(Progress);
-                    var transcoding = result.TranscodeAsync().AsTask(token, progress);
-                    await transcoding;
+                    await result.TranscodeAsync().AsTask(token, progress);
 
                     // OnComplete is only raised when the transcode finishes without an exception.
                     // If the run is cancelled, the exception is caught below and false is
@@ -303,7 +302,6 @@ namespace VisioForge.MediaFramework.WinRT.VideoEdit
             if (mediaTranscoder != null)
             {
                 mediaTranscoder.ClearEffects();
-                mediaTranscoder.ClearEffects();
             }
         }
 
@@ -402,22 +400,22 @@ namespace VisioForge.MediaFramework.WinRT.VideoEdit
             // second copy of every logo and effect on the transcoder.
             mediaTranscoder.ClearEffects();
 
-            PropertySet effectsProperties = new PropertySet();
-            AddTextLogos(ref effectsProperties);
+            PropertySet textLogoProperties = new PropertySet();
+            AddTextLogos(ref textLogoProperties);
             // Text logos and image logos each go to their own instance of the same effect class,
             // and each instance gets its own property set. Merging them into one set would not
             // cause key clashes, because the key prefixes differ, but it would change how many
             // effect instances are added.
-            if (effectsProperties.Count > 0)
+            if (textLogoProperties.Count > 0)
             {
-                mediaTranscoder.AddVideoEffect("VisioForge_VideoEffects.VideoEffects", true, effectsProperties);
+                mediaTranscoder.AddVideoEffect("VisioForge_VideoEffects.VideoEffects", true, textLogoProperties);
             }
 
-            PropertySet effectsProperties2 = new PropertySet();
-            AddImageLogos(ref effectsProperties2);
-            if (effectsProperties2.Count > 0)
+            PropertySet imageLogoProperties = new PropertySet();
+            AddImageLogos(ref imageLogoProperties);
+            if (imageLogoProperties.Count > 0)
             {
-                mediaTranscoder.AddVideoEffect("VisioForge_VideoEffects.VideoEffects", true, effectsProperties2);
+                mediaTranscoder.AddVideoEffect("VisioForge_VideoEffects.VideoEffects", true, imageLogoProperties);
             }
 
             // Each simple effect gets its own shader instance, because the keys
@@ -425,12 +423,12 @@ namespace VisioForge.MediaFramework.WinRT.VideoEdit
             // into one PropertySet would make Add throw on the duplicate key.
             foreach (VFVideoEffect effect in FVideoEffects)
             {
-                PropertySet effectsProperties3 = new PropertySet();
-                AddVideoEffect(ref effectsProperties3, effect);
+                PropertySet effectProperties = new PropertySet();
+                AddVideoEffect(ref effectProperties, effect);
 
-                if (effectsProperties3.Count > 0)
+                if (effectProperties.Count > 0)
                 {
-                    mediaTranscoder.AddVideoEffect("VisioForge_Shaders.Shaders", true, effectsProperties3);
+                    mediaTranscoder.AddVideoEffect("VisioForge_Shaders.Shaders", true, effectProperties);
                 }
             }
         }
