@@ -140,7 +140,7 @@ namespace Main_Demo
                 cbAudioSource.SelectedIndex = 0;
             }
 
-            // Index 1 is 16 bits, and at 116 index 0 is 44100 Hz, matching the XAML item order.
+            // Index 1 is 16 bits, and index 0 is 44100 Hz, matching the XAML item order.
             cbAudioBPS.SelectedIndex = 1;
             cbAudioSampleRate.SelectedIndex = 0;
         }

@@ -234,8 +234,8 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
             AddTextLogos(false, ref transformTextProperties_Preview);
             AddTextLogos(true, ref transformTextProperties_Capture);
 
-            // The count is non-zero whenever any text logo exists, because the total count is
-            // added first. The effect is therefore registered even if no logo matched this stream.
+            // A set is non-empty whenever any text logo exists, because text_logos_count is always
+            // written. The effect is therefore registered even if no logo matched this stream.
             if (transformTextProperties_Preview.Count > 0)
             {
                 await mediaCapture.AddEffectAsync(MediaStreamType.VideoPreview, "VisioForge_VideoEffects.VideoEffects", transformTextProperties_Preview);
