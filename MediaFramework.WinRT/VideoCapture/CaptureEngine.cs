@@ -109,7 +109,7 @@ namespace VisioForge.MediaFramework.WinRT.VideoCapture
             }
         }
 
-        // audioCaptureDevices
+        // audioCaptureDeviceNames
         public System.Collections.Generic.IEnumerable<string> Audio_CaptureDevices
         {
             get
